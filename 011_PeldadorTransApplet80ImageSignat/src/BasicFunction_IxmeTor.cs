@@ -1,0 +1,44 @@
+using System;
+
+namespace Peldador.TransApplet80.ImageSignatureFilterDL
+{
+    public class BasicFunction_IxmeTor
+    {
+        public BasicFunction_IxmeTor()
+        {}
+        /// <summary>
+        /// Drops the last extension only. A dot at index 0 leaves the name unchanged, so ".txt"
+        /// stays ".txt". Folder parts are kept.
+        /// </summary>
+        internal String getIDFromFileName(String fn)
+        {
+            int i = fn.LastIndexOf('.');
+            String s;
+            if (i > 0)
+            {
+                s = fn.Substring(0, i);
+            }
+            else s = fn;
+
+            return s;
+        }
+        /// <summary>
+        /// Returns an empty string when the file does not exist; otherwise returns the folder with
+        /// a trailing backslash.
+        /// </summary>
+        internal String getDirectory(String s)
+        {
+            if (System.IO.File.Exists(s) == false) return "";
+            System.IO.FileInfo fi1 = new System.IO.FileInfo(s);
+            String id = fi1.DirectoryName + "\\";
+            return id;
+        }
+        internal String getFileName(String s)
+        {
+            if (System.IO.File.Exists(s) == false) return "";
+            System.IO.FileInfo fi1 = new System.IO.FileInfo(s);
+            String id = fi1.Name;
+            return id;
+        }
+    }
+}
