@@ -49,9 +49,8 @@ namespace Peldador.TransApplet80.KMeans
                     richTextBox1.AppendText("Cluster " + i + ":\n");
                     for (int j = 0; j < mean[i].Length; ++j)
                     {
-                        // The break runs when j exceeds NPrint, so indices 0 through NPrint are
-                        // printed: eleven values per cluster with NPrint = 10, not ten.
-                        if (j > NPrint) break;
+                        // NPrint values per cluster.
+                        if (j >= NPrint) break;
                         richTextBox1.AppendText(mean[i][j] + " ");
                     }
                     richTextBox1.AppendText("\n");

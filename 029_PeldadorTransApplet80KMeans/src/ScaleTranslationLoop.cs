@@ -95,9 +95,6 @@ namespace Peldador.TransApplet80.KMeans
             int maxX = ImageW - FeatureW;
             int maxY = ImageH - FeatureH;
 
-            if (FeatureW == ImageW)
-                theList.Add(new Rectangle(0, 0, FeatureW, FeatureH));
-
              // No-cut-edge mode starts at 0 and includes maxX. With image 100, feature 96 and step
              // 2, x and y each take 0, 2 and 4, giving 9 rectangles.
              for (int y = 0; y <= maxY; y += transalationFactorY)
@@ -153,9 +150,6 @@ namespace Peldador.TransApplet80.KMeans
             int maxX = ImageW - FeatureW;
             int maxY = ImageH - FeatureH;
 
-            if (FeatureW == ImageW)
-                theList.Add(new Rectangle(0, 0, FeatureW, FeatureH));
-
              for (int y = 0; y <= maxY; y += transalationFactorY)
                 for (int x = 0; x <= maxX; x += transalationFactorX)
                     theList.Add(new Rectangle(x, y, FeatureW, FeatureH));
@@ -179,7 +173,8 @@ namespace Peldador.TransApplet80.KMeans
             int maxX = ImageW - FeatureW;
             int maxY = ImageH - FeatureH;
 
-            if (FeatureW == ImageW)
+            // The loop below adds (0, 0) itself when it starts there.
+            if (FeatureW == ImageW && !(startX == 0 && startY == 0 && endX > 0 && endY > 0))
                 theList.Add(new Rectangle(0, 0, FeatureW, FeatureH));
 
             // The window stops at the first of two limits: the caller's exclusive end, or the last

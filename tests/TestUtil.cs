@@ -1,0 +1,45 @@
+using System;
+using System.Drawing;
+using System.IO;
+
+/// <summary>
+/// Temporary folders and drawn images for the tests.
+/// </summary>
+static class TestUtil
+{
+    /// <summary>
+    /// A new empty folder; the returned path ends with a separator, as the library expects.
+    /// </summary>
+    public static string newFolder()
+    {
+        string d = Path.Combine(Path.GetTempPath(), "pta80_" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(d);
+        return d + Path.DirectorySeparatorChar;
+    }
+
+    /// <summary>
+    /// A white bitmap with a black rectangle.
+    /// </summary>
+    public static Bitmap drawRect(int w, int h, int x, int y, int rw, int rh)
+    {
+        Bitmap b = new Bitmap(w, h);
+        using (Graphics g = Graphics.FromImage(b))
+        {
+            g.Clear(Color.White);
+            g.FillRectangle(Brushes.Black, x, y, rw, rh);
+        }
+        return b;
+    }
+
+    /// <summary>
+    /// A 0/1 grid of w x h with ones in the given rectangle.
+    /// </summary>
+    public static int[] grid(int w, int h, int x, int y, int rw, int rh)
+    {
+        int[] a = new int[w * h];
+        for (int j = y; j < y + rh; j++)
+            for (int i = x; i < x + rw; i++)
+                a[j * w + i] = 1;
+        return a;
+    }
+}
