@@ -43,3 +43,19 @@ static class TestUtil
         return a;
     }
 }
+
+static class Drawn
+{
+    /// <summary>
+    /// A white w x h bitmap with a text-like shape: black horizontal bars, 3 pixels high with
+    /// 1-pixel gaps, filling the rectangle (x, y, rw, rh).
+    /// </summary>
+    public static Bitmap bars(int w, int h, int x, int y, int rw, int rh)
+    {
+        Bitmap b = TestUtil.drawRect(w, h, 0, 0, 0, 0);
+        using (Graphics g = Graphics.FromImage(b))
+            for (int j = y; j < y + rh; j += 4)
+                g.FillRectangle(Brushes.Black, x, j, rw, System.Math.Min(3, y + rh - j));
+        return b;
+    }
+}

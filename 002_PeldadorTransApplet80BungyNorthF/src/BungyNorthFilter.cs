@@ -8,7 +8,7 @@ using Peldador.TransApplet80.Helper80;
 
 namespace Peldador.TransApplet80.BungyNorthFilter
 {
-    public class BungyNorthFilter
+    public class BungyNorthFilter : I_BungyNorthFilter
     {
         private bool canPrint = false;	    
         private Bitmap bTrain;
@@ -82,7 +82,7 @@ namespace Peldador.TransApplet80.BungyNorthFilter
             catch (Exception exc)
             {
                 h80.appendText(exc.ToString() + "\n");
-                return true;
+                return false;
             }
         }
         
@@ -105,7 +105,7 @@ namespace Peldador.TransApplet80.BungyNorthFilter
                 if (res == false)
                 {
                     h80.appendText("Processing Fails!\n");
-                    return true;
+                    return false;
                 }
 
                 if (bTmp == null)
@@ -122,7 +122,7 @@ namespace Peldador.TransApplet80.BungyNorthFilter
             catch (Exception exc)
             {
                 h80.appendText(exc.ToString() + "\n");
-                return true;
+                return false;
             }
         }
 
@@ -150,7 +150,7 @@ namespace Peldador.TransApplet80.BungyNorthFilter
                     for (int i = 0; i < xArray.Length; i++)
                         h80.appendText(xArray[i] + "\n");
 
-                    h80.appendText("xArray.Length = " + yArray.Length + "\n");
+                    h80.appendText("yArray.Length = " + yArray.Length + "\n");
                     for (int i = 0; i < yArray.Length; i++)
                         h80.appendText(yArray[i] + "\n");
                 }
@@ -160,7 +160,7 @@ namespace Peldador.TransApplet80.BungyNorthFilter
             catch (Exception exc)
             {
                 h80.appendText(exc.ToString() + "\n");
-                return true;
+                return false;
             }
         }
 
@@ -312,7 +312,7 @@ namespace Peldador.TransApplet80.BungyNorthFilter
             catch (Exception exc)
             {
                 h80.appendText(exc.ToString() + "\n");
-                return true;
+                return false;
             }
         }
 	
@@ -356,8 +356,10 @@ namespace Peldador.TransApplet80.BungyNorthFilter
 		}
 
 		res = setX1X2Y1Y2();
-		// Runs even when setX1X2Y1Y2 fails, so the crop below may use edges left over from an
-		// earlier call or the field default of zero.
+		if ( res == false)
+		{
+			return false;
+		}
 		corrections();
 
                 bTmp1 = null;
