@@ -1,37 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.IO;
-using Peldador.ImageProcessing80;
-using Peldador.GUI;
-using Peldador.ImageSignature80;
-using Peldador.ImageSignatureFilter80;
-using Peldador.Layer2;
-using Peldador.Layer3;
-using Peldador.BioFilter80;
-using Peldador.Segment;
-using Peldador.ImagePreProcessing80;
-using BungyNorth;
-using NSOM;
-using Peldador.AOptionForm;
-
-using Peldador.Bungy;
-using Peldador.Level4;
-using Peldador.KAttributor;
-using Peldador.Layer3D;
-using Peldador.Layer2D;
-using Peldador.ImageSegmentSignatureFilter80;
-using Peldador.Layer2SegmentL;
-using Peldador.Layer3SegmentL;
-using Peldador.ImageSegmentSignatureFilter80B;
-using Peldador.Layer2SegmentLB;
-using Peldador.Layer3SegmentLB;
-using Peldador.ImageSignature80B;
-using Peldador.Layer2S;
-using Peldador.Layer3S;
-using Peldador.ImageEnsembleFilter80;
-using Peldador.InputModule80;
-using Peldador.DrawShapes80;
-using Peldador.UnsupervisedFilter80;
 
 namespace CustomizedImageFinder
 {

@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+using Peldador.TransApplet80.InputList80;
+
+namespace Peldador.TransApplet80.InputModule80
+{
+    /// <summary>
+    /// Collects the image files of a folder and its subfolders.
+    /// </summary>
+    public class InputModule
+    {
+        private static readonly String[] imageExtensions = { ".bmp", ".gif", ".jpg", ".jpeg", ".png", ".tif", ".tiff" };
+
+        private RichTextBox richTextBox1;
+        private InputList inputList = new InputList();
+
+        public InputModule(RichTextBox r)
+        {
+            richTextBox1 = r;
+        }
+
+        /// <summary>
+        /// Replaces the list with the images (bmp, gif, jpg, jpeg, png, tif, tiff, any case) of the
+        /// folder and its subfolders, sorted by path. On failure the list is empty and the reason is
+        /// logged.
+        /// </summary>
+        public void setSubDirList(String folder)
+        {
+            inputList = new InputList();
+            try
+            {
+                List<String> list = new List<String>();
+                foreach (String file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
+                {
+                    if (Array.IndexOf(imageExtensions, Path.GetExtension(file).ToLowerInvariant()) >= 0)
+                        list.Add(Path.GetFullPath(file));
+                }
+                list.Sort(StringComparer.Ordinal);
+                inputList.imageAbsoultePath = list.ToArray();
+            }
+            catch (Exception e)
+            {
+                richTextBox1.AppendText(e.Message + "\n");
+            }
+        }
+
+        public InputList getList()
+        {
+            return inputList;
+        }
+    }
+}
