@@ -265,10 +265,6 @@ namespace Peldador.TransApplet80.BungyNorthSegmentFilter
                 appendLine(unknown.W + " " + sample.W);
             }
 
-            // The message is cleared per template here. When several templates are scanned, only
-            // the last template's dump survives, apart from the lines the caller appends
-            // afterwards.
-            message = "";
             xyscoreList = null;
             xyscoreList = new List<XYScore>();
 

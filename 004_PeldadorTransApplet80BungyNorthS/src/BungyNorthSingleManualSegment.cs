@@ -17,7 +17,7 @@ namespace Peldador.TransApplet80.BungyNorthSingleManualSegment
 
     }
 
-  public class BungyNorthSingleManualSegment
+  public class BungyNorthSingleManualSegment : I_BungyNorthSingleManualSegment
   {
       private int theX, theY, theW, theH, theScore;
 

@@ -1,5 +1,5 @@
 using Peldador.TransApplet80.Helper80;
-using PixelDataStructure_Local = Peldador.PixelDataStructure.PixelDataStructure;
+using PixelDataStructure_Local = Peldador.TransApplet80.DalteviaDirectMatching.PixelDataStructure;
 
 namespace Peldador.TransApplet80.DalteviaDirectMatching
 {
@@ -9,19 +9,19 @@ namespace Peldador.TransApplet80.DalteviaDirectMatching
      */
     public class ObtaVik
     {
-        private Helper80 h80;
+        private Helper80.Helper80 h80;
         private int[] theSampleBlock1 = null;
         private int[] theSampleBlock0 = null;
         private int[] theCurrentBlock = null;
 
-        public ObtaVik(Helper80 h80a)
+        public ObtaVik(Helper80.Helper80 h80a)
         {
             h80 = h80a;
         }
 
         public ObtaVik()
         {
-            h80 = new Helper80(new System.Windows.Forms.RichTextBox());
+            h80 = new Helper80.Helper80(new System.Windows.Forms.RichTextBox());
         }
 
         public int[] getSampleBlockOne(PixelDataStructure_Local sample)
