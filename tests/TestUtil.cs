@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 
 /// <summary>
 /// Temporary folders and drawn images for the tests.
@@ -57,5 +58,32 @@ static class Drawn
             for (int j = y; j < y + rh; j += 4)
                 g.FillRectangle(Brushes.Black, x, j, rw, System.Math.Min(3, y + rh - j));
         return b;
+    }
+}
+
+static class Features
+{
+    /// <summary>
+    /// Writes the means as feature files f0.txt … with 022's KMeansOutput; returns the folder.
+    /// </summary>
+    public static string write(string folder, int w, int h, params int[][] means)
+    {
+        System.IO.Directory.CreateDirectory(folder);
+        Peldador.TransApplet80.KMeans.KMeansOutput o = new Peldador.TransApplet80.KMeans.KMeansOutput();
+        o.W = w;
+        o.H = h;
+        o.setMeans(means);
+        o.saveFilesToFolder(folder);
+        return folder;
+    }
+
+    public static int[] fill(int n, int v)
+    {
+        return System.Linq.Enumerable.Repeat(v, n).ToArray();
+    }
+
+    public static int[] repeat(int times, params int[] v)
+    {
+        return System.Linq.Enumerable.Range(0, times * v.Length).Select(i => v[i % v.Length]).ToArray();
     }
 }

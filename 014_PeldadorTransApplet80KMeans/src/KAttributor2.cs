@@ -1,9 +1,6 @@
 using System;
 using Peldador.TransApplet80.Helper80;
 using System.IO;
-using Peldador.TransApplet80.Database;
-using Peldador.TransApplet80.KAttributorLayer2;
-using Peldador.TransApplet80.KAttributor;
 
 
 namespace Peldador.TransApplet80.KMeans

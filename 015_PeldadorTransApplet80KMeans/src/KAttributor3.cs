@@ -25,6 +25,13 @@ namespace Peldador.TransApplet80.KMeans
         return message;
     }
 
+    public bool setH(Peldador.TransApplet80.Helper80.Helper80 h)
+    {
+        // A null helper is allowed and only switches off progress output.
+        h80 = h;
+        return true;
+    }
+
     /**
      * Whether the KMeans features have been loaded
      */

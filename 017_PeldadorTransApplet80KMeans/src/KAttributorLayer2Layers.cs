@@ -373,7 +373,7 @@ namespace Peldador.TransApplet80.KMeans
                 message = message + sFolder + "\n";
                 message = message + kAttributorLayer2Middle.getNumberOfFeatures() + " Attributes\n";
                 message = message + "Segment W = " + kAttributorLayer2Middle.getImageSegmentW() + " \n";
-                message = message + "Segment H = " + kAttributorLayer2Middle.getImageSegmentW() + " \n";
+                message = message + "Segment H = " + kAttributorLayer2Middle.getImageSegmentH() + " \n";
                 message = message + "Attributes loaded\n";
 
                 // The counts added to message above are replaced by this text when loading has
@@ -449,7 +449,7 @@ namespace Peldador.TransApplet80.KMeans
                 message = message + sFolder + "\n";
                 message = message + kAttributorLayer2Middle.getNumberOfFeatures() + " Attributes\n";
                 message = message + "Segment W = " + kAttributorLayer2Middle.getImageSegmentW() + " \n";
-                message = message + "Segment H = " + kAttributorLayer2Middle.getImageSegmentW() + " \n";
+                message = message + "Segment H = " + kAttributorLayer2Middle.getImageSegmentH() + " \n";
                 message = message + "Attributes loaded\n";
 
                 if (!kAttributorLayer2Middle.isFeatureLoaded())

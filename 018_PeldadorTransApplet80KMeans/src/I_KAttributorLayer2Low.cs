@@ -16,7 +16,7 @@ namespace Peldador.TransApplet80.KMeans
        /// <summary>
        /// Only the List overload rejects a null or empty list.
        /// </summary>
-       bool setRectangleList(int SegmentW, int segmentH, int imageW, int imageH,int startX, int endX, int strideX, int startY, int endY, int strideY);
+       bool setRectangleList(int imageW, int imageH, int SegmentW, int segmentH,int startX, int endX, int strideX, int startY, int endY, int strideY);
         bool setRectangleList(List<Rectangle> myList1);
 
         List<int[]> getArraysBinary();

@@ -6,7 +6,7 @@ using System.IO;
 
 namespace Peldador.TransApplet80.KMeans
 {
-    public class KAttributorLayer2Middle : KAttributorLayer2Low
+    public class KAttributorLayer2Middle : KAttributorLayer2Low, I_KAttributorLayer2Middle
     {
         internal Rectangle maxRectangle;
         internal bool loadFile = false;
@@ -98,7 +98,7 @@ namespace Peldador.TransApplet80.KMeans
                 return false;
             }
         }
-        public string getMessage()
+        public new string getMessage()
         {
             return message;
         }
@@ -142,7 +142,7 @@ namespace Peldador.TransApplet80.KMeans
             }
             if (getArraysBinary() == null)
             {
-                message = "No Subimage Array!\n";
+                message = "No Subimage Array! " + base.getMessage() + "\n";
 
                 return false;
             }

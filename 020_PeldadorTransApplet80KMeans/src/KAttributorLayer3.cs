@@ -101,14 +101,8 @@ namespace Peldador.TransApplet80.KMeans
             }
         }
 
-        /// <summary>
-        /// imageW and imageH are saved here because the folder methods later use them as the size
-        /// of every image they pass to setArray.
-        /// </summary>
         public bool setSegment1(int segmentX1, int segmentY1, int startX1, int endX1, int strideX1, int startY1, int endY1, int strideY1)
         {
-            imageW = segmentX1;
-            imageH = segmentY1;
             return kAttributorL2.setSegment1(segmentX1, segmentY1, startX1, endX1, strideX1, startY1, endY1, strideY1);
         }
 
