@@ -71,19 +71,11 @@ public class KAttributorTests
         Assert.Equal("No Image Array!\n", m.getMessage());
     }
 
-    /// <summary>
-    /// Level-1 templates of 50 x 50: all ink, no ink.
-    /// </summary>
-    static string level1(string root, int size)
-    {
-        return Features.write(root + "l" + Path.DirectorySeparatorChar, size, size, Features.fill(size * size, 1), Features.fill(size * size, 0));
-    }
-
     [Fact]
     public void LayerTwoConcatenatesTheFourQuartersAndRunsABatch()
     {
         string root = TestUtil.newFolder();
-        string l = level1(root, 50);
+        string l = Features.level1(root, 50);
         KAttributorLayer2 k = new KAttributorLayer2();
         Assert.True(k.setFeatureEngineeringFolder(l, l, l, l));
         Assert.True(k.setSegment(50, 50, 5, 20, 4, 5, 20, 4));
@@ -111,9 +103,7 @@ public class KAttributorTests
     public void KAttributor2GivesTheTwoLevelVector()
     {
         string root = TestUtil.newFolder();
-        string l = level1(root, 50);
-        string m = Features.write(root + "m" + Path.DirectorySeparatorChar, 8, 1, Features.repeat(4, 100, 0), Features.repeat(4, 0, 100));
-        DataLayer2B d = new DataLayer2B { sFolderl11 = l, sFolderl12 = l, sFolderl21 = l, sFolderl22 = l, sFolderm11 = m };
+        DataLayer2B d = Features.layer2B(root);
         KAttributor2 k = new KAttributor2();
         Assert.True(k.SetLayerParameters(d), k.getMessage());
         Assert.True(k.isFeatureLoaded());
@@ -130,15 +120,7 @@ public class KAttributorTests
     public void KAttributor3GivesTheThreeLevelVector()
     {
         string root = TestUtil.newFolder();
-        string l = level1(root, 32);
-        string m = Features.write(root + "m" + Path.DirectorySeparatorChar, 8, 1, Features.repeat(4, 100, 0), Features.repeat(4, 0, 100));
-        string n = Features.write(root + "n" + Path.DirectorySeparatorChar, 8, 1, Features.repeat(4, 100, 0), Features.repeat(4, 0, 100));
-        DataLayer2C_3x3 d = new DataLayer2C_3x3
-        {
-            sFolderl11 = l, sFolderl12 = l, sFolderl13 = l, sFolderl21 = l, sFolderl22 = l, sFolderl23 = l,
-            sFolderl31 = l, sFolderl32 = l, sFolderl33 = l,
-            sFolderm11 = m, sFolderm12 = m, sFolderm21 = m, sFolderm22 = m, sFoldern11 = n
-        };
+        DataLayer2C_3x3 d = Features.layer2C(root);
         KAttributor3 k = new KAttributor3();
         RichTextBox log = new RichTextBox();
         k.setH(new Peldador.TransApplet80.Helper80.Helper80(log));

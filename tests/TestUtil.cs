@@ -86,4 +86,38 @@ static class Features
     {
         return System.Linq.Enumerable.Range(0, times * v.Length).Select(i => v[i % v.Length]).ToArray();
     }
+
+    /// <summary>
+    /// Level-1 templates of size x size: all ink, no ink.
+    /// </summary>
+    public static string level1(string root, int size)
+    {
+        return write(root + "l" + System.IO.Path.DirectorySeparatorChar, size, size, fill(size * size, 1), fill(size * size, 0));
+    }
+
+    /// <summary>
+    /// Templates over four concatenated two-value vectors: all first, all second.
+    /// </summary>
+    public static string upper(string root, string name)
+    {
+        return write(root + name + System.IO.Path.DirectorySeparatorChar, 8, 1, repeat(4, 100, 0), repeat(4, 0, 100));
+    }
+
+    public static Peldador.TransApplet80.KMeans.DataLayer2B layer2B(string root)
+    {
+        string l = level1(root, 50);
+        return new Peldador.TransApplet80.KMeans.DataLayer2B { sFolderl11 = l, sFolderl12 = l, sFolderl21 = l, sFolderl22 = l, sFolderm11 = upper(root, "m") };
+    }
+
+    public static Peldador.TransApplet80.KMeans.DataLayer2C_3x3 layer2C(string root)
+    {
+        string l = level1(root, 32);
+        string m = upper(root, "m");
+        return new Peldador.TransApplet80.KMeans.DataLayer2C_3x3
+        {
+            sFolderl11 = l, sFolderl12 = l, sFolderl13 = l, sFolderl21 = l, sFolderl22 = l, sFolderl23 = l,
+            sFolderl31 = l, sFolderl32 = l, sFolderl33 = l,
+            sFolderm11 = m, sFolderm12 = m, sFolderm21 = m, sFolderm22 = m, sFoldern11 = upper(root, "n")
+        };
+    }
 }

@@ -4,10 +4,7 @@ using System.Text;
 using System.Drawing;
 using Peldador.TransApplet80.EntryPoint80;
 using Peldador.TransApplet80.ImageToNormalRepresentation;
-using Peldador.TransApplet80.KAttributor2;
-using Peldador.TransApplet80.KAttributorDataStructure;
 
-using Peldador.TransApplet80.TransAppletFolder;
 
 namespace Peldador.TransApplet80.KMeans
 {
