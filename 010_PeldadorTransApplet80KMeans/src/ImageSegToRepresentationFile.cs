@@ -11,7 +11,7 @@ namespace Peldador.TransApplet80.KMeans
 	/// Public entry point; each call is passed through to the inner layer, and failure text is read
 	/// back with getMessage.
 	/// </summary>
-	public class ImageSegToRepresentationFile 
+	public class ImageSegToRepresentationFile : I_ImageSegToRepresentationFile
 	{
 
 		ImageSegToRepresentationFileLayer imageToRepresentationFileLayer ;

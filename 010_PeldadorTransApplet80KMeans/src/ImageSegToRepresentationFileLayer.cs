@@ -31,13 +31,10 @@ namespace Peldador.TransApplet80.KMeans
 			// The input module needs a text box, so an unseen one is given to it.
 			inputModule = new InputModule80.InputModule( new System.Windows.Forms.RichTextBox() );	//	put a dummy RichTextbox in.
 		}
-		/// <summary>
-		/// This constructor sets no input module, so the folder-name overloads cannot list a folder
-		/// from it.
-		/// </summary>
 		public ImageSegToRepresentationFileLayer()
 		{
 			obj_ImageToNormalRepresentation = new ImageToNormalRepresentation.ImageToNormalRepresentation(); 
+			inputModule = new InputModule80.InputModule( new System.Windows.Forms.RichTextBox() );
 		}
 
 		#region  folderToSegmentFile
@@ -112,11 +109,11 @@ namespace Peldador.TransApplet80.KMeans
 				// it.
 				setList(SegmentW, segmentH, startX, endX, strideX, startY, endY, strideY);
 				//
-				NumberOfSegmentLocations = ((endX - startX)/strideX + 1) * ((endY - startY)/strideY + 1);
+				NumberOfSegmentLocations = myList11.Count;
 				//
 				StreamWriter sw = new StreamWriter(outputFile);
 				// The header is the total block count, then window width, then window height: with
-				// 0 to 80 by 20, (80/20+1) squared is 25 windows, times 4 files gives 100.
+				// 0 to 80 (exclusive) by 20, 4 squared is 16 windows, times 4 files gives 64.
 				sw.WriteLine(NumberOfSegmentLocations * fileList.Length );
 				sw.WriteLine( SegmentW);
 				sw.WriteLine(segmentH);
@@ -227,7 +224,7 @@ namespace Peldador.TransApplet80.KMeans
 				//
 				setList(SegmentW, segmentH, startX, endX, strideX, startY, endY, strideY);
 
-				NumberOfSegmentLocations = ((endX - startX)/strideX + 1) * ((endY - startY)/strideY + 1);
+				NumberOfSegmentLocations = myList11.Count;
 		
 				// Same header as the grey-level file, so both formats read the same way.
 				StreamWriter sw = new StreamWriter(outputFile);

@@ -92,9 +92,9 @@ namespace Peldador.TransApplet80.KMeans
 			sb = new StringBuilder();
 			for(int i =0 ;i < b2Array.Length ;i++)
 			{
-				// A pixel is inside the window when its column i%W and row i/H fall within the
+				// A pixel is inside the window when its column i%W and row i/W fall within the
 				// rectangle.
-				if(i%W>=rCurrent.X && i%W < rCurrent.X + rCurrent.Width && i/H >= rCurrent.Y && i/H < rCurrent.Y + rCurrent.Height )
+				if(i%W>=rCurrent.X && i%W < rCurrent.X + rCurrent.Width && i/W >= rCurrent.Y && i/W < rCurrent.Y + rCurrent.Height )
 				{
 					// Subtracting 48 maps a stored value of 48 to 0, 49 to 1 and so on.
 					sb.Append(  (int)((int)b2Array[i]-48) + "\t"  );
@@ -102,7 +102,7 @@ namespace Peldador.TransApplet80.KMeans
 
 				// A line break follows the last column of every row the window covers, so a 10 by
 				// 10 window gives 10 lines.
-				if(i%W == W-1 && i/H >= rCurrent.Y && i/H < rCurrent.Y + rCurrent.Height  ) 
+				if(i%W == W-1 && i/W >= rCurrent.Y && i/W < rCurrent.Y + rCurrent.Height  ) 
 					sb.Append("\r\n") ; 
 			}
 
@@ -178,7 +178,7 @@ namespace Peldador.TransApplet80.KMeans
 			sb = new StringBuilder();
 			for (int i = 0; i < b2Array.Length; i++)
 			{
-				if (i%W >= rCurrent.X && i%W < rCurrent.X + rCurrent.Width && i / H >= rCurrent.Y && i / H < rCurrent.Y + rCurrent.Height )
+				if (i%W >= rCurrent.X && i%W < rCurrent.X + rCurrent.Width && i / W >= rCurrent.Y && i / W < rCurrent.Y + rCurrent.Height )
 				{
 					// Values above 48 are written as 1 and values of 48 or less as 0.
 					if (b2Array[i] > 48)
@@ -187,7 +187,7 @@ namespace Peldador.TransApplet80.KMeans
 						sb.Append( "0\t" );
 				}
 
-				if (i%W == W-1 && i / H >= rCurrent.Y && i/H < rCurrent.Y + rCurrent.Height  ) 
+				if (i%W == W-1 && i / W >= rCurrent.Y && i/W < rCurrent.Y + rCurrent.Height  ) 
 					sb.Append( "\r\n" ); 
 
 			}

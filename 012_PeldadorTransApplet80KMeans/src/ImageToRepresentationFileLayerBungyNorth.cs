@@ -103,7 +103,7 @@ namespace Peldador.TransApplet80.KMeans
 
 
                 //calculate the normalized image
-                string imageFileText = toStringBinary(b);
+                string imageFileText = toStringBinaryFile(b);
 
                 StreamWriter imageFileWriter = new StreamWriter(outputFile);
                 imageFileWriter.WriteLine("1"); //one Cluster
