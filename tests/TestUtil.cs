@@ -121,3 +121,30 @@ static class Features
         };
     }
 }
+
+static class Signatures
+{
+    /// <summary>
+    /// One line of a signature file: ID, path, box, the keywords when given, the attributes.
+    /// </summary>
+    public static string line(string id, string path, string[] keys, params int[] attributes)
+    {
+        string s = id + "\t" + path + "\t1\t2\t3\t4\t";
+        if (keys != null) s += string.Join("\t", keys) + "\t";
+        return s + string.Join("\t", attributes);
+    }
+
+    public static string file(string folder, string name, params string[] lines)
+    {
+        System.IO.File.WriteAllLines(folder + name, lines);
+        return folder + name;
+    }
+
+    public static Peldador.TransApplet80.ImageSignature80.ImageSignature80 of(params int[] attributes)
+    {
+        Peldador.TransApplet80.ImageSignature80.ImageSignature80 s = new Peldador.TransApplet80.ImageSignature80.ImageSignature80(attributes.Length);
+        for (int i = 0; i < attributes.Length; i++) s.setSignature_Element_Index(attributes[i], i);
+        s.setStatus(1);
+        return s;
+    }
+}

@@ -224,7 +224,7 @@ namespace Peldador.TransApplet80.MatchingEngineKeywords
         internal void appendText(string s) { abmbln.appendText(s); }
         internal void setText(string s) { abmbln.setText(s); }
     }
-    public class MatchingEngineKeywords
+    public class MatchingEngineKeywords : I_MatchingEngineKeywords
     {
         internal System.Windows.Forms.RichTextBox display;
         internal Helper80.MessageWindow msg;
@@ -314,8 +314,8 @@ namespace Peldador.TransApplet80.MatchingEngineKeywords
             return match_1ToN(sig);
         }
         /// <summary>
-        /// Returns true once the engine call completes without an exception, even if the engine
-        /// reported false or found no match.
+        /// Returns the engine's result: false when the scan failed, true when it completed, with
+        /// or without a match.
         /// </summary>
         public bool match_1ToN(string sig)
         {
@@ -337,7 +337,7 @@ namespace Peldador.TransApplet80.MatchingEngineKeywords
               appendText(e.ToString() + "\n");
                 return false;
             }
-            return true;
+            return boolTemp;
         }
         private int check() { return 0; }
         public Peldador.TransApplet80.Results_1N80.Results_1N getOutput() { return meo.getOutput(); }
