@@ -87,13 +87,18 @@ namespace Peldador.TransApplet80.ImageSignatureFilterDL
             }
         }
         /// <summary>
-        /// With a 1 by 1 grid, no shifting is done and the result is in singleAttributeVector, not
+        /// With a 1 by 1 grid, no shifting is done and the result is in singleAttributeVector and
         /// singleAttributeVectorMax. The image is padded by step * (NX - 1) by step * (NY - 1)
         /// pixels, and every 100 by 100 window on the step grid is scored.
         /// </summary>
         internal bool getFeaturesBestFit(int[] b1Array, int NX, int NY, int step)
         {
-            if (NX == 1 && NY == 1) return getFeatures(b1Array);
+            if (NX == 1 && NY == 1)
+            {
+                bool one = getFeatures(b1Array);
+                singleAttributeVectorMax = singleAttributeVector;
+                return one;
+            }
             try
             {
                 message = "";

@@ -5,10 +5,10 @@ namespace Peldador.TransApplet80.ImageSignatureFilterDL
     /// </summary>
     class ImageSignatureFilterLayerData_IxmeTor
     {
-        internal ImageSignatureFilterDL_IxmeTor a;
+        internal ImageSignatureGeneratorDL_IxmeTor a;
         internal System.Drawing.Bitmap imageOriginal;
         internal BasicFunction_IxmeTor basic = new BasicFunction_IxmeTor();
-        public ImageSignatureFilterLayerData_IxmeTor(ImageSignatureFilterDL_IxmeTor a1)
+        public ImageSignatureFilterLayerData_IxmeTor(ImageSignatureGeneratorDL_IxmeTor a1)
         {
             a = a1;
         }

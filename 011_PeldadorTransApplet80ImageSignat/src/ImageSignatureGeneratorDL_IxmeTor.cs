@@ -41,6 +41,7 @@ namespace Peldador.TransApplet80.ImageSignatureFilterDL
         GetFeatures getFeatureObject = new GetFeatures();
         public ImageSignatureGeneratorDL_IxmeTor(EntryPoint80.EntryPoint80 script)
         {
+            h80 = new Helper80.Helper80(new System.Windows.Forms.RichTextBox());
             try
             {
                 // A failure here is kept in message rather than thrown, so
@@ -411,8 +412,8 @@ namespace Peldador.TransApplet80.ImageSignatureFilterDL
         }
         /// <summary>
         /// Like getSignature, but scores are taken from the best of NX by NY shifted placements,
-        /// with step pixels between them; see GetFeatures.getFeaturesBestFit. h80 is used without a
-        /// null check, so it must be set before calling.
+        /// with step pixels between them; see GetFeatures.getFeaturesBestFit. The search log goes
+        /// to h80.
         /// </summary>
         public ImageSignature80.ImageSignature80 getSignatureBestFit(System.Drawing.Bitmap bmp,
             int dotProductCode, int NX, int NY, int step)

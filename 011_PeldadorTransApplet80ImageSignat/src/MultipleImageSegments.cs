@@ -1,8 +1,7 @@
 using System;
 using Peldador.TransApplet80.ImageSignature80;
-using Peldador.TransApplet80.IxmeTorSegmentFilter;
-using Peldador.TransApplet80.IxmeTorSegment1;
-using Peldador.TransApplet80.IxmeTorSingleManualSegment;
+using Peldador.TransApplet80.BungyNorthSegmentFilter;
+using Peldador.TransApplet80.BungyNorthSingleManualSegment;
 using System.Collections.Generic;
 using Peldador.TransApplet80.Helper80;
 using System.Drawing;
@@ -14,7 +13,7 @@ namespace Peldador.TransApplet80.ImageSignatureFilterDL
     {
         bool canPrint;
         public Helper80.Helper80 h80;
-        public IxmeTorSingleManualSegment.IxmeTorSingleManualSegment ixmeTorSingleManualSegment_source;
+        public BungyNorthSingleManualSegment.BungyNorthSingleManualSegment ixmeTorSingleManualSegment_source;
         internal List<XYScore> tempList;
         internal int[] xArray;
         internal int[] yArray;
