@@ -148,3 +148,44 @@ static class Signatures
         return s;
     }
 }
+
+static class NF
+{
+    static readonly string[] keys = System.Linq.Enumerable.Range(0, 10).Select(i => "k").ToArray();
+
+    /// <summary>
+    /// A data folder holding the never-trained seed p1.txt, as the trainer needs.
+    /// </summary>
+    public static string dataFolder()
+    {
+        string folder = TestUtil.newFolder();
+        File.WriteAllLines(folder + "p1.txt", new[] { "0", "0", "0", "0" });
+        return folder;
+    }
+
+    /// <summary>
+    /// A template file of type-1 signatures; each entry is an ID followed by its attributes.
+    /// </summary>
+    public static string templates(string folder, string name, params object[][] signatures)
+    {
+        return Signatures.file(folder, name, signatures.Select(s => Signatures.line((string)s[0], "/img/" + s[0] + ".png", keys, s.Skip(1).Cast<int>().ToArray())).ToArray());
+    }
+
+    public static string matches(string folder, string name, params string[] pairs)
+    {
+        return Signatures.file(folder, name, pairs);
+    }
+
+    /// <summary>
+    /// Whether difference d (second minus first) lies in the gap of the scaled table at the
+    /// interval of value v, for attribute i.
+    /// </summary>
+    public static bool inGap(Peldador.TransApplet80.DataStructureNF.DataStructureNF t, int i, int v, int d)
+    {
+        int k = t.getInterval(i, t.toPercent(i, v));
+        int p = t.toPercentOfRange(i, d);
+        int[] max = ((Peldador.TransApplet80.DataStructureNF.DataStructureNFBasicCell)t.getGap(i).getMax()).getDataY();
+        int[] min = ((Peldador.TransApplet80.DataStructureNF.DataStructureNFBasicCell)t.getGap(i).getMin()).getDataY();
+        return min[k] <= p && p <= max[k];
+    }
+}

@@ -2,6 +2,7 @@ using System;
 
 namespace Peldador.TransApplet80.MatchingEngineTraining80
 {
+	using Peldador.TransApplet80.DataStructureNF;
 	/// <summary>
 	/// Training contract: train from a template and match file, then read or persist the two gap
 	/// tables.

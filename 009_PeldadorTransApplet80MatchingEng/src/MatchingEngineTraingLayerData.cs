@@ -1,5 +1,6 @@
 namespace Peldador.TransApplet80.MatchingEngineTraining80
 {
+	using Peldador.TransApplet80.DataStructureNF;
 	/// <summary>
 	/// Settings holder for the neural filter: each mode, size or scale setter clamps its input and
 	/// then writes the resulting value to the owner's text output.

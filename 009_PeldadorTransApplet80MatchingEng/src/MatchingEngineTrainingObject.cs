@@ -1,7 +1,9 @@
 using System;
+using Peldador.TransApplet80.MatchingEngineTraining80.TrainingObject;
 
 namespace Peldador.TransApplet80.MatchingEngineTraining80
 {
+	using Peldador.TransApplet80.DataStructureNF;
 	
 	/// <summary>
 	/// Training driver: each entry point loads a template/match pair, builds pairs, trains, then
@@ -358,8 +360,8 @@ namespace Peldador.TransApplet80.MatchingEngineTraining80
 			//    get file names
 			//---------------------------------------------------------------------
 			int MatchFileN = getMatchFileN(folderName);
-			// A count of 0 is taken as no usable pairs, and nothing is trained or saved.
-			if (MatchFileN == 0) return false;
+			// A negative index means no usable pairs, and nothing is trained or saved.
+			if (MatchFileN < 0) return false;
 
 			cErr = findMaxMin(folderName, MatchFileN, Ninterval, Nsize);
 			if (!cErr) return false;

@@ -3,6 +3,7 @@ using System.IO;
 using System.Windows.Forms;
 namespace Peldador.TransApplet80.MatchingEngineTraining80
 {
+	using Peldador.TransApplet80.DataStructureNF;
 	/// <summary>
 	/// Saves and loads the four gap tables as p1.txt to p4.txt under the data folder beside the
 	/// executable; the file order fixes which table each file refills.

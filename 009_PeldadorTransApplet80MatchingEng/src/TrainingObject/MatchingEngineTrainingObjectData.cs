@@ -58,13 +58,12 @@ namespace Peldador.TransApplet80.MatchingEngineTraining80.TrainingObject
 
         /// <summary>
         /// Returns the highest index of an unbroken run of pairs starting at t1.txt/match1.txt.
-        /// Example: t1 to t3 and match1 to match3 present, t4 missing, gives 2. Both an absent
-        /// folder and a first pair missing give 0. A first pair alone also gives 0, so the result
-        /// cannot be read directly as a count.
+        /// Example: t1 to t3 and match1 to match3 present, t4 missing, gives 2; a first pair alone
+        /// gives 0. Both an absent folder and a first pair missing give -1.
         /// </summary>
         internal int getMatchFileN(string MatchFoldername1)
         {
-            this.matchFileN = 0;
+            this.matchFileN = -1;
 
 
             if (!Directory.Exists(MatchFoldername1))

@@ -5,6 +5,7 @@ namespace Peldador.TransApplet80.MatchingEngineTraining80.TrainingObject
 	using ImageSignature80 = Peldador.TransApplet80.ImageSignature80.ImageSignature80;
 	using MatchingFile = Peldador.TransApplet80.MatchingFile.MatchingFile;
 	using ImageSignatureList80 = Peldador.TransApplet80.ImageSignaturList80.ImageSignatureList;
+	using Peldador.TransApplet80.DataStructureNFMatch;
 
 	/// <summary>
 	/// Carries one training step's state between stages; only msg and p are set on construction, so

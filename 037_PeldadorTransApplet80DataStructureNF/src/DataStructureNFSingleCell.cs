@@ -1,0 +1,9 @@
+namespace Peldador.TransApplet80.DataStructureNF
+{
+    /// <summary>
+    /// A cell of a gap; its data lives in DataStructureNFBasicCell.
+    /// </summary>
+    public class DataStructureNFSingleCell
+    {
+    }
+}
