@@ -189,3 +189,38 @@ static class NF
         return min[k] <= p && p <= max[k];
     }
 }
+
+/// <summary>
+/// Runs a public static method of the tests in a child process started from the test output
+/// folder, for code that reads files beside the program (Application.StartupPath).
+/// </summary>
+static class Child
+{
+    public static int Main(string[] args)
+    {
+        try
+        {
+            System.Type.GetType(args[0]).GetMethod(args[1]).Invoke(null, null);
+            return 0;
+        }
+        catch (System.Exception e)
+        {
+            System.Console.WriteLine((e.InnerException ?? e).ToString());
+            return 1;
+        }
+    }
+
+    public static void run(System.Type type, string method)
+    {
+        System.Diagnostics.ProcessStartInfo info = new System.Diagnostics.ProcessStartInfo("mono",
+            "\"" + new System.Uri(typeof(Child).Assembly.CodeBase).LocalPath + "\" " + type.FullName + " " + method);
+        info.UseShellExecute = false;
+        info.RedirectStandardOutput = true;
+        using (System.Diagnostics.Process p = System.Diagnostics.Process.Start(info))
+        {
+            string output = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            Xunit.Assert.True(p.ExitCode == 0, output);
+        }
+    }
+}

@@ -256,6 +256,7 @@ namespace Peldador.TransApplet80.NeuralGroupFilter {
                 results_1N_all.addW(r80.getW(i));
                 results_1N_all.addH(r80.getH(i));
                 results_1N_all.addR(r80.getR(i));
+                results_1N_all.addS(r80.getS(i));
                 results_1N_all.addKey0(r80.getKey0(i));
                 results_1N_all.addKey1(r80.getKey1(i));
                 results_1N_all.addKey2(r80.getKey2(i));
