@@ -139,14 +139,16 @@ namespace Peldador.TransApplet80.Attributor80
 						break;
 
     				case 5:
-                        // avg1, avg2 and avg3 are locals reset to 0 on every call, and this case
-                        // never fills them. getMaxPosition therefore always receives three zeros
-                        // here, no matter which codes were requested earlier.
+                        avg1 = getAvg(1);
+                        avg2 = getAvg(2);
+                        avg3 = getAvg(3);
                         retValue = getMaxPosition( avg1, avg2, avg3);
 						break;
 
     				case 6:
-                        // getMinPosition receives three zeros for the same reason as code 5.
+                        avg1 = getAvg(1);
+                        avg2 = getAvg(2);
+                        avg3 = getAvg(3);
                         retValue = getMinPosition( avg1, avg2, avg3);
 						break;
 
