@@ -212,15 +212,27 @@ static class Child
 
     public static void run(System.Type type, string method)
     {
+        int exitCode;
+        string output = mono("tests.exe", type.FullName + " " + method, out exitCode);
+        Xunit.Assert.True(exitCode == 0, output);
+    }
+
+    /// <summary>
+    /// Runs a program of the test output folder under mono; returns what it printed.
+    /// </summary>
+    public static string mono(string program, string arguments, out int exitCode)
+    {
+        string folder = System.IO.Path.GetDirectoryName(new System.Uri(typeof(Child).Assembly.CodeBase).LocalPath);
         System.Diagnostics.ProcessStartInfo info = new System.Diagnostics.ProcessStartInfo("mono",
-            "\"" + new System.Uri(typeof(Child).Assembly.CodeBase).LocalPath + "\" " + type.FullName + " " + method);
+            "\"" + System.IO.Path.Combine(folder, program) + "\" " + arguments);
         info.UseShellExecute = false;
         info.RedirectStandardOutput = true;
         using (System.Diagnostics.Process p = System.Diagnostics.Process.Start(info))
         {
             string output = p.StandardOutput.ReadToEnd();
             p.WaitForExit();
-            Xunit.Assert.True(p.ExitCode == 0, output);
+            exitCode = p.ExitCode;
+            return output;
         }
     }
 }
