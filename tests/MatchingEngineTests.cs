@@ -71,7 +71,7 @@ public class MatchingEngineTests
     /// <summary>
     /// Runs in a child process: the group folders lie beside the program.
     /// </summary>
-    public static void groupFilterScenario()
+    static void groupFilterScenario()
     {
         string group = Application.StartupPath + Path.DirectorySeparatorChar + "group" + Path.DirectorySeparatorChar;
         string folder = TestUtil.newFolder();

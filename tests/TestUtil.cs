@@ -191,7 +191,7 @@ static class NF
 }
 
 /// <summary>
-/// Runs a public static method of the tests in a child process started from the test output
+/// Runs a static method of the tests in a child process started from the test output
 /// folder, for code that reads files beside the program (Application.StartupPath).
 /// </summary>
 static class Child
@@ -200,7 +200,7 @@ static class Child
     {
         try
         {
-            System.Type.GetType(args[0]).GetMethod(args[1]).Invoke(null, null);
+            System.Type.GetType(args[0]).GetMethod(args[1], System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).Invoke(null, null);
             return 0;
         }
         catch (System.Exception e)

@@ -86,25 +86,9 @@ namespace Peldador.TransApplet80.ImageProcessing80
                         black[x, y] = (c.R + c.G + c.B) / 3 < cutOff;
                     }
 
-                if (cleanUpFilter != 0)
-                {
-                    bool[,] kept = (bool[,])black.Clone();
-                    for (int y = 0; y < h; y++)
-                        for (int x = 0; x < w; x++)
-                            if (black[x, y] && countBlackNeighbours(black, x, y, w, h) == 0)
-                                kept[x, y] = false;
-                    black = kept;
-                }
-
-                if (edgeFilter != 0)
-                {
-                    bool[,] kept = (bool[,])black.Clone();
-                    for (int y = 0; y < h; y++)
-                        for (int x = 0; x < w; x++)
-                            if (black[x, y] && countBlackNeighbours(black, x, y, w, h) == 8)
-                                kept[x, y] = false;
-                    black = kept;
-                }
+                // Clean-up drops isolated black pixels, the edge filter the ones inside a shape.
+                if (cleanUpFilter != 0) black = removeBlack(black, w, h, 0);
+                if (edgeFilter != 0) black = removeBlack(black, w, h, 8);
 
                 for (int y = 0; y < h; y++)
                     for (int x = 0; x < w; x++)
@@ -116,6 +100,19 @@ namespace Peldador.TransApplet80.ImageProcessing80
                 message = e.ToString();
                 return false;
             }
+        }
+
+        /// <summary>
+        /// A copy without the black pixels that have exactly n black neighbours.
+        /// </summary>
+        private bool[,] removeBlack(bool[,] black, int w, int h, int n)
+        {
+            bool[,] kept = (bool[,])black.Clone();
+            for (int y = 0; y < h; y++)
+                for (int x = 0; x < w; x++)
+                    if (black[x, y] && countBlackNeighbours(black, x, y, w, h) == n)
+                        kept[x, y] = false;
+            return kept;
         }
 
         /// <summary>
