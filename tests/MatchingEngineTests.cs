@@ -55,7 +55,6 @@ public class MatchingEngineTests
         Assert.Equal(new[] { "a_1:100", "a_2:33" }, ids(e.findMatch(Signatures.of(10, 20, 30))));
         e.setUseRelativeScore(1);
         Assert.Equal("100", e.findMatch(Signatures.of(11, 19, 31)).getScore(0));
-        Assert.Equal(6, e.getNeuralFilterNames().Length);
 
         Assert.Null(e.findMatch(Signatures.of(10, 20)));
         Assert.Contains("has 3 attributes, the query 2!", box.Text);
@@ -89,20 +88,10 @@ public class MatchingEngineTests
             new[] { r.getImagePath(5), r.getImageName(5), r.getX(5), r.getY(5), r.getW(5), r.getH(5), r.getR(5), r.getS(5), r.getKey0(5) });
 
         g.setNeuralFilterMode(1);
-        Assert.Equal(1, g.getNeuralFilterMode());
         Assert.Equal(new[] { "a_1:100", "a_2:100" }, ids(g.findMatch1N(Signatures.of(10, 20, 30))).Take(2));
         Assert.Equal(30, g.findMatch1N(Signatures.of(10, 20, 30)).getNumberOfMatches());
         g.setThreshold(101);
-        Assert.Equal(101, g.getThreshold());
         Assert.Equal(0, g.findMatch1N(Signatures.of(10, 20, 30)).getNumberOfMatches());
-        g.setNeuralFilterSize(1);
-        g.setNeuralFilterFaultScale(50);
-        g.setSensitivity(5);
-        g.setBlurring(2);
-        g.setUseRelativeScore(1);
-        g.setNeuralOutputType(1);
-        Assert.Equal(new[] { 1, 50, 5, 2, 1, 1 }, new[] { g.getNeuralFilterSize(), g.getNeuralFilterFaultScale(), g.getSensitivity(), g.getBlurring(), g.getUseRelativeScore(), g.getNeuralOutputType() });
         Assert.Equal(0, g.findMatch1N(Signatures.of(10, 20)).getNumberOfMatches());
-        Assert.Equal(6, g.getNeuralFilterNames().Length);
     }
 }

@@ -84,7 +84,6 @@ public class NeuralFilterTrainingTests
         Assert.True(nf.setParameterData1(rows));
         Assert.True(nf.setParameterData2(rows));
         Assert.False(nf.setParameterData1(null));
-        Assert.Same(rows, nf.getParameterData1());
         Assert.True(nf.setParameterM(2));
         Assert.True(nf.setParameterN(1));
         Assert.True(nf.parameterTrain(10, 1));

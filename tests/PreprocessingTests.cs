@@ -19,6 +19,7 @@ public class PreprocessingTests
             SkipWhiteBorder s = new SkipWhiteBorder(log);
             s.setSkipEmptySpaceType(type);
             s.setSkipEmptySpacePercentage(2);
+            if (type == 6) s.setSkipEmptySpaceThresholdFilter(29);
             Bitmap r = s.getPreProcessingImage(img);
             Assert.True(!ReferenceEquals(img, r), log.Text);
             Assert.InRange(r.Width, 90, 110);

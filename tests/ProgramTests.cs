@@ -57,7 +57,7 @@ public class ProgramTests
         Assert.Empty(m.getList().imageAbsoultePath);
         m.setSubDirList(folder);
         Assert.Equal(new[] { folder + "b.PNG", folder + "sub" + Path.DirectorySeparatorChar + "a.jpg" }, m.getList().imageAbsoultePath);
-        m.setSubDirList(folder + "missing");
+        Assert.Throws<DirectoryNotFoundException>(() => m.setSubDirList(folder + "missing"));
         Assert.Empty(m.getList().imageAbsoultePath);
     }
 }

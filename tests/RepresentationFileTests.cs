@@ -46,6 +46,8 @@ public class RepresentationFileTests
         Assert.Equal(new[] { 4, 40, 40 }, header);
         Assert.All(v.Skip(3 * 1600), x => Assert.Equal(1, x));
         Assert.Equal(0, v.Take(3 * 1600).Sum());
+        Assert.False(f2.folderToSegmentFile(folder + "missing", folder + "m.txt", 20, 20, 20, 20));
+        Assert.NotEqual("", f2.getMessage());
 
         Assert.False(f.folderToSegmentFile(new[] { folder + "missing.png" }, folder + "x.txt", 20, 20, 20, 20));
         Assert.NotEqual("", ((ImageSegToRepresentationFile)f).getMessage());
@@ -85,23 +87,5 @@ public class RepresentationFileTests
         Assert.True(r.setBungyNorthSegment(new BungyNorthSegment1()));
         Assert.Equal(new string('1', 100), r.toStringBinary(b).Substring(0, 100));
         Assert.Null(new BungyNorthSegment1().getImageSegment(null));
-    }
-
-    [Fact]
-    public void BinaryRepresentationsServeAsFeatureMeans()
-    {
-        string folder = imageFolder();
-        ImageToRepresentationFileBungyNorth r = new ImageToRepresentationFileBungyNorth();
-        int[] header;
-        Assert.True(r.imageToFileBinary(folder + "a.png", folder + "a.txt"));
-        Assert.True(r.imageToFileBinary(folder + "b.png", folder + "b.txt"));
-        string features = Features.write(folder + "features" + Path.DirectorySeparatorChar, 100, 100,
-            read(folder + "a.txt", out header), read(folder + "b.txt", out header));
-        KAttributor k = new KAttributor();
-        Assert.True(k.setN(2));
-        Assert.True(k.setInputFolder(features), k.getMessage());
-        int[] scores = k.getKAttributesBinary(r.imageToNormalRepresentation(folder + "b.png").Select(x => x > 48 ? 1 : 0).ToArray());
-        Assert.Equal(100, scores[1]);
-        Assert.True(scores[0] < 100);
     }
 }

@@ -23,9 +23,6 @@ namespace Peldador.TransApplet80.KMeans
 		{
 			imageToRepresentationFileLayer = new ImageSegToRepresentationFileLayer() ;
 		}
-		/// <summary>
-		/// Only this constructor prepares the input module, so the folder-name calls need it.
-		/// </summary>
 		public ImageSegToRepresentationFile( Peldador.TransApplet80.EntryPoint80.EntryPoint80 script )
 		{
 			imageToRepresentationFileLayer = new ImageSegToRepresentationFileLayer( script );

@@ -584,7 +584,7 @@ return getTotalArray();
         /// <summary>
         /// Turns a set of images into one vector per image. Every entry is checked for null before
         /// any work starts, so a null entry returns null without computing anything. Every image is
-        /// read with the size last given to setSegment1, which is 100x100 if it was never called.
+        /// read at 100x100.
         /// </summary>
         public int[][] getKAttributeFolder(int[][] imageFolderArray, int binary0_gray1)
         {

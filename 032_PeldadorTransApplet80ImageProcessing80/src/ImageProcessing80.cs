@@ -63,8 +63,8 @@ namespace Peldador.TransApplet80.ImageProcessing80
         }
 
         /// <summary>
-        /// A pixel is black when its grey value is under 96 + 8 * threshold code, so the cut-off
-        /// rises with the code (code 4 cuts at 128).
+        /// A pixel is black when its grey value is under 108 + 5 * threshold code, so the cut-off
+        /// rises with the code (code 4 cuts at 128) and stays under white up to code 29.
         /// </summary>
         public bool imageProcess()
         {
@@ -77,7 +77,7 @@ namespace Peldador.TransApplet80.ImageProcessing80
                 }
                 int w = bImage.Width;
                 int h = bImage.Height;
-                int cutOff = 96 + 8 * thresholdFilter;
+                int cutOff = 108 + 5 * thresholdFilter;
                 bool[,] black = new bool[w, h];
                 for (int y = 0; y < h; y++)
                     for (int x = 0; x < w; x++)

@@ -23,27 +23,20 @@ namespace Peldador.TransApplet80.InputModule80
 
         /// <summary>
         /// Replaces the list with the images (bmp, gif, jpg, jpeg, png, tif, tiff, any case) of the
-        /// folder and its subfolders, sorted by path. On failure the list is empty and the reason is
-        /// logged.
+        /// folder and its subfolders, sorted by path. A missing folder throws to the caller and leaves
+        /// the list empty.
         /// </summary>
         public void setSubDirList(String folder)
         {
             inputList = new InputList();
-            try
+            List<String> list = new List<String>();
+            foreach (String file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
             {
-                List<String> list = new List<String>();
-                foreach (String file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
-                {
-                    if (Array.IndexOf(imageExtensions, Path.GetExtension(file).ToLowerInvariant()) >= 0)
-                        list.Add(Path.GetFullPath(file));
-                }
-                list.Sort(StringComparer.Ordinal);
-                inputList.imageAbsoultePath = list.ToArray();
+                if (Array.IndexOf(imageExtensions, Path.GetExtension(file).ToLowerInvariant()) >= 0)
+                    list.Add(Path.GetFullPath(file));
             }
-            catch (Exception e)
-            {
-                richTextBox1.AppendText(e.Message + "\n");
-            }
+            list.Sort(StringComparer.Ordinal);
+            inputList.imageAbsoultePath = list.ToArray();
         }
 
         public InputList getList()
