@@ -13,12 +13,14 @@ namespace Peldador.TransApplet80.InputModule80
     {
         private static readonly String[] imageExtensions = { ".bmp", ".gif", ".jpg", ".jpeg", ".png", ".tif", ".tiff" };
 
-        private RichTextBox richTextBox1;
         private InputList inputList = new InputList();
 
+        /// <summary>
+        /// The callers hand in their log box; failures reach them as exceptions, so nothing is
+        /// written to it.
+        /// </summary>
         public InputModule(RichTextBox r)
         {
-            richTextBox1 = r;
         }
 
         /// <summary>
