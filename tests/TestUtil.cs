@@ -3,6 +3,8 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// Temporary folders and drawn images for the tests.
 /// </summary>
