@@ -57,6 +57,12 @@ public class NeuralFilterTrainingTests
         Assert.True(nf.MultipleTrain(pairs));
         Assert.True(NF.inGap(nf.getAbmtga(), 1, 60, -5));
         Assert.False(nf.MultipleTrain(TestUtil.newFolder()));
+        // A second folder is scaled on its own range, not on the earlier folder's.
+        string higher = TestUtil.newFolder();
+        NF.templates(higher, "t1.txt", new object[] { "c_1", 100, 110, 120 }, new object[] { "c_2", 102, 112, 125 });
+        NF.matches(higher, "match1.txt", "c_1\tc_2");
+        Assert.True(nf.MultipleTrain(higher));
+        Assert.Equal(new[] { 100, 125 }, new[] { nf.getAbmtga().getXMin(0), nf.getAbmtga().getXMax(0) });
 
         string t = NF.templates(folder, "t.txt", sigs.Concat(new[] { new object[] { "a_3", 10, 28, 31 }, new object[] { "a_4", 11, 10, 30 } }).ToArray());
         Assert.True(nf.train(t, NF.matches(folder, "m.txt", "a_1\ta_2")));

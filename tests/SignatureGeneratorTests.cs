@@ -8,8 +8,12 @@ public class SignatureGeneratorTests
 {
     static ImageSignatureGeneratorDL_IxmeTor loaded()
     {
-        string folder = Features.write(TestUtil.newFolder(), 100, 100,
-            TestUtil.grid(100, 100, 20, 20, 40, 40), TestUtil.grid(100, 100, 0, 45, 100, 10), TestUtil.grid(100, 100, 45, 0, 10, 100));
+        return loaded(TestUtil.grid(100, 100, 20, 20, 40, 40), TestUtil.grid(100, 100, 0, 45, 100, 10), TestUtil.grid(100, 100, 45, 0, 10, 100));
+    }
+
+    static ImageSignatureGeneratorDL_IxmeTor loaded(params int[][] means)
+    {
+        string folder = Features.write(TestUtil.newFolder(), 100, 100, means);
         ImageSignatureGeneratorDL_IxmeTor g = new ImageSignatureGeneratorDL_IxmeTor(new EntryPoint80());
         Assert.True(g.setFeatureEngineeringFolder(folder));
         Assert.True(g.loadFeatureFiles(), g.getMessage());
@@ -42,6 +46,17 @@ public class SignatureGeneratorTests
         Assert.NotEqual(plain, g.getSignature(shifted, 0).getSignatureAttributes());
         Assert.Equal(plain, g.getSignatureBestFit(shifted, 0, 3, 3, 5).getSignatureAttributes());
         Assert.Equal(g.getSignature(shifted, 0).getSignatureAttributes(), g.getSignatureBestFit(shifted, 0, 1, 1, 5).getSignatureAttributes());
+    }
+
+    [Fact]
+    public void BlankImageAgainstHalfInkTemplatesScoresZero()
+    {
+        // Every window of a blank image scores 0 against these: nothing to scale by, and the
+        // best fit keeps the first window.
+        ImageSignatureGeneratorDL_IxmeTor g = loaded(TestUtil.grid(100, 100, 0, 0, 50, 100), TestUtil.grid(100, 100, 0, 0, 100, 50));
+        Bitmap blank = TestUtil.drawRect(100, 100, 0, 0, 0, 0);
+        Assert.Equal(new int[3], g.getSignature(blank).getSignatureAttributes());
+        Assert.Equal(new int[3], g.getSignatureBestFit(blank, 0, 3, 3, 5).getSignatureAttributes());
     }
 
     [Fact]

@@ -888,13 +888,13 @@ namespace Peldador.TransApplet80.Attributor80
 
 
             }
-            catch
+            catch (Exception e)
             {
-                // Any exception inside the switch is reported as the negated code, so code 17
-                // failing gives -17. For codes 1 to 203 this cannot collide with a valid
-                // non-negative feature value. Code 0 failing returns 0, which cannot be told apart
-                // from a real zero. Unlike the outer wrapper, nothing is logged here.
-                retValue = -1 * iCode;
+                // Any exception inside the switch is logged and reported as the negated code, so
+                // code 17 failing gives -17. For codes 1 to 203 this cannot collide with a valid
+                // non-negative feature value; code 0 failing gives -1, as the outer wrapper does.
+                appendText("Error: " + e.ToString() + "\n");
+                retValue = iCode == 0 ? -1 : -1 * iCode;
             }
 
             return retValue;

@@ -260,6 +260,7 @@ namespace Peldador.TransApplet80.BungyNorthSingleManualSegment
           // translation to the origin.
           Rectangle originRect = new Rectangle(xStart, yStart, xLength, yLength);
           g1.DrawImage(bKey, destinationRect, originRect, GraphicsUnit.Pixel);
+          g1.Dispose();
           return bCropped;
       }
   }

@@ -13,9 +13,8 @@ namespace Peldador.TransApplet80.MatchingEngineTraining80
 	internal class MatchingEngineTrainingObject:MatchingEngineTrainingObjectLow
 	{
 		/// <summary>
-		/// Running extremes across a folder, seeded so the first file's getMax/getMin always
-		/// replace them; they are never reset, so a second multipleTrain on this object starts from
-		/// the previous run's range.
+		/// Running extremes across a folder, seeded at the start of every first pass so the
+		/// first file's getMax/getMin always replace them.
 		/// </summary>
 		internal int max = 0, min = 10000;
 
@@ -258,6 +257,8 @@ namespace Peldador.TransApplet80.MatchingEngineTraining80
 		private bool findMaxMin(String folderName, int MatchFileN, int Ninterval, int Nsize)
 		{
 			bool cErr;
+			max = 0;
+			min = 10000;
 
 			//----------------------------------------------------------------------
 			// Start Training

@@ -121,9 +121,10 @@ namespace Peldador.TransApplet80.MatchingEngineTraining80
 		/// </summary>
 		internal bool saveSingledataStructureNewLine(DataStructureNF myDataStructure, string fileName)
 		{
+			StreamWriter out1 = null;
 			try
 			{
-				StreamWriter out1 = new StreamWriter(fileName);
+				out1 = new StreamWriter(fileName);
 
 				int x = myDataStructure.getN();
 				int y = ((DataStructureNFBasicCell) myDataStructure.getGap(0).getMax()).getDataX().Length;
@@ -162,20 +163,24 @@ namespace Peldador.TransApplet80.MatchingEngineTraining80
 					for (int j = 0; j < y; j++) out1.WriteLine("" + xarray[j]);
 					for (int j = 0; j < y; j++) out1.WriteLine("" + yarray[j]);
 				}
-				out1.Close();
 			}
 			catch (Exception fe)
 			{
 				p.a.appendText(fe.ToString() + "\n");
+			}
+			finally
+			{
+				if (out1 != null) out1.Close();
 			}
 			return true;
 		}
 
 		internal bool saveDeleteddataStructureNewLine(DataStructureNF myDataStructure, string fileName)
 		{
+			StreamWriter out1 = null;
 			try
 			{
-				StreamWriter out1 = new StreamWriter(fileName);
+				out1 = new StreamWriter(fileName);
 
 				int x = myDataStructure.getN();
 				int y = ((DataStructureNFBasicCell) myDataStructure.getGap(0).getMax()).getDataX().Length;
@@ -212,11 +217,14 @@ namespace Peldador.TransApplet80.MatchingEngineTraining80
 					for (int j = 0; j < y; j++) out1.WriteLine("" + xarray[j]);
 					for (int j = 0; j < y; j++) out1.WriteLine("" + 0);
 				}
-				out1.Close();
 			}
 			catch (Exception fe)
 			{
 				p.a.appendText(fe.ToString() + "\n");
+			}
+			finally
+			{
+				if (out1 != null) out1.Close();
 			}
 			return true;
 		}
@@ -258,9 +266,10 @@ namespace Peldador.TransApplet80.MatchingEngineTraining80
 		/// </summary>
 		internal bool loadSingledataStructure(DataStructureNF abmtga, string fileName)
 		{
+			StreamReader in1 = null;
 			try
 			{
-				StreamReader in1 = new StreamReader(fileName);
+				in1 = new StreamReader(fileName);
 				
 				int m = 0, n = 0;
 				try
@@ -346,11 +355,14 @@ namespace Peldador.TransApplet80.MatchingEngineTraining80
 					((DataStructureNFBasicCell) gapmin).setDataX(xarray1);
 					((DataStructureNFBasicCell) gapmin).setDataY(yarray1);
 				}
-				in1.Close();
 			}
 			catch (Exception fe)
 			{
 				p.a.appendText(fe.ToString() + "\n");
+			}
+			finally
+			{
+				if (in1 != null) in1.Close();
 			}
 			return true;
 		}

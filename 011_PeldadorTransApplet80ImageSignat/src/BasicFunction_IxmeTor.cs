@@ -7,14 +7,14 @@ namespace Peldador.TransApplet80.ImageSignatureFilterDL
         public BasicFunction_IxmeTor()
         {}
         /// <summary>
-        /// Drops the last extension only. A dot at index 0 leaves the name unchanged, so ".txt"
-        /// stays ".txt". Folder parts are kept.
+        /// Drops the last extension only. A dot at the start of the file name leaves the name
+        /// unchanged, so ".txt" stays ".txt". Folder parts are kept.
         /// </summary>
         internal String getIDFromFileName(String fn)
         {
             int i = fn.LastIndexOf('.');
             String s;
-            if (i > 0)
+            if (i > fn.LastIndexOfAny(new char[] { '\\', '/' }) + 1)
             {
                 s = fn.Substring(0, i);
             }

@@ -183,9 +183,7 @@ namespace Peldador.TransApplet80.ImageSignatureFilterDL
 
         /// <summary>
         /// Picks the window whose largest single score is highest. Ties go to the window with the
-        /// larger score sum. Because Max starts at 0, if every window scores 0 or less,
-        /// singleAttributeVectorMax is never assigned; it stays null or keeps an earlier call's
-        /// result, and the print calls then throw.
+        /// larger score sum; the first window scoring 0 is kept when none scores more.
         /// </summary>
         private bool getArrayList(int NX, int NY, int step)
         {
@@ -193,6 +191,7 @@ namespace Peldador.TransApplet80.ImageSignatureFilterDL
             try
             {
                 Max = 0;
+                singleAttributeVectorMax = null;
                 int m;
                 for (int nx = 0; nx < NX; nx++) for (int ny = 0; ny < NY; ny++)
                     {
@@ -211,7 +210,7 @@ namespace Peldador.TransApplet80.ImageSignatureFilterDL
                         }
                         else if (Max == m)
                         {
-                            if (sum(singleAttributeVectorMax) < sum(singleAttributeVectorRuner))
+                            if (singleAttributeVectorMax == null || sum(singleAttributeVectorMax) < sum(singleAttributeVectorRuner))
                             {
                                 Max = m;
                                 bool tf = copyArray();

@@ -241,10 +241,10 @@ namespace Peldador.TransApplet80.ImageSignatureFilterDL
                 // than the raw ones.
                 discreminator();
                 int m = getAvg();
-                // If the average is 0, this is integer 100 / 0 converted to double, so ratio is
-                // positive infinity and the casts below give undefined int values; no exception is
-                // raised. Example: an average of 25 gives ratio 4, so a score of 30 becomes 120.
-                double ratio = 100.0 / m;
+                // An average of 0, as for a blank image, leaves nothing to scale by, so the
+                // scores become 0. Example: an average of 25 gives ratio 4, so a score of 30
+                // becomes 120.
+                double ratio = m == 0 ? 0 : 100.0 / m;
                 for (int i = 0; i < singleAttribute.Length; i++)
                 {
                     int k = (int)(singleAttribute[i] * ratio);

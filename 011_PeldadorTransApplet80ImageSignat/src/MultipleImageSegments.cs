@@ -93,6 +93,7 @@ namespace Peldador.TransApplet80.ImageSignatureFilterDL
             try
             {
                 sig2 = null;
+                if (sArrayImage != null) sArrayImage.Dispose();
                 sArrayImage = null;
                 int xStart = xArray[i];
                 int yStart = yArray[i];
@@ -125,7 +126,6 @@ namespace Peldador.TransApplet80.ImageSignatureFilterDL
 
             sArrayImage = null;
             sArrayImage = new Bitmap(xLength, yLength);
-            // Each call replaces g without disposing the previous Graphics.
             g = Graphics.FromImage(sArrayImage);
             if (g == null) { h80.appendText("Graphics fails!\n"); return false; }
 
@@ -133,6 +133,7 @@ namespace Peldador.TransApplet80.ImageSignatureFilterDL
             Rectangle srcRect = new Rectangle(xStart, yStart, xLength, yLength);
             // Parts of srcRect that fall outside bSource are left transparent in the crop.
             g.DrawImage(bSource, destRect, srcRect, GraphicsUnit.Pixel);
+            g.Dispose();
 
             return true;
         }

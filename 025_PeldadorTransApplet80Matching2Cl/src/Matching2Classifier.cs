@@ -13,8 +13,9 @@ namespace Peldador.TransApplet80.Matching2Classifier
         /// <returns></returns>
         public bool setData(int[] a, int[] b)
         {
-            // Returns false and keeps the previously stored arrays when either array is null or
-            // the lengths differ, so attributes still describe the last accepted pair.
+            // Returns false and keeps the previously stored arrays when either array is null, the
+            // lengths differ or an array's maximum is 0, so attributes still describe the last
+            // accepted pair.
             return myLayer.setData(a, b);
         }
 

@@ -77,6 +77,12 @@ namespace Peldador.TransApplet80.Matching2Classifier
             {
                 return false;
             }
+            // The derived arrays are percentages of each array's maximum, so a maximum of 0
+            // cannot be scaled.
+            if (getMax(a1) == 0 || getMax(b1) == 0)
+            {
+                return false;
+            }
             a = null;
             b = null;
             // Stores the caller's references. A later change to a1 or b1 shows up in a and b, but
@@ -136,9 +142,9 @@ namespace Peldador.TransApplet80.Matching2Classifier
         internal int getNorm(int[] a)
         {
             long ans = 0;
-            for (int i = 1; i < a.Length; i++)
+            for (int i = 0; i < a.Length; i++)
             {
-                ans = ans + a[i] * a[i];
+                ans = ans + (long)a[i] * a[i];
             }
             // The root is truncated to an integer. For example, squares summing to 50 give 7.
             ans = (int)System.Math.Sqrt(ans);

@@ -18,14 +18,14 @@ namespace Peldador.TransApplet80.Matching2Classifier
             long ans = 0;
             // Assumes that the vectors are valid.
             int i;
-            for (i = 1; i < a.Length; i++)
+            for (i = 0; i < a.Length; i++)
             {
-                ans = ans + a[i] * b[i];
+                ans = ans + (long)a[i] * b[i];
             }
             int norma = getNorm(a);
             int normb = getNorm(b);
             // Normalize
-            ans = (int)((ans * 100.0) / (norma * normb));
+            ans = (int)((ans * 100.0) / ((double)norma * normb));
             return (int)ans;
         }
 
