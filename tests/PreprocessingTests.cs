@@ -42,6 +42,7 @@ public class PreprocessingTests
         Assert.InRange(r.Width, 99, 100);
         Assert.InRange(r.Height, 79, 80);
         Assert.Equal(0, r.GetPixel(5, 5).R);
+        Assert.Equal(new Size(100, 100), s.getImage(img, 200, 100, 100, 100).Size);
         Bitmap whole = s.getImage(img, 400, 300, 10, 10);
         Assert.Equal(new Size(300, 200), whole.Size);
     }

@@ -102,6 +102,7 @@ namespace Peldador.TransApplet80.KMeans
 
 			// A null list is rejected before any file is opened.
 			if(fileList==null) return false;
+			StreamWriter sw = null;
 			try
 			{
 	
@@ -111,7 +112,7 @@ namespace Peldador.TransApplet80.KMeans
 				//
 				NumberOfSegmentLocations = myList11.Count;
 				//
-				StreamWriter sw = new StreamWriter(outputFile);
+				sw = new StreamWriter(outputFile);
 				// The header is the total block count, then window width, then window height: with
 				// 0 to 80 (exclusive) by 20, 4 squared is 16 windows, times 4 files gives 64.
 				sw.WriteLine(NumberOfSegmentLocations * fileList.Length );
@@ -152,6 +153,7 @@ namespace Peldador.TransApplet80.KMeans
 			catch(Exception e)
 			{
 				message = e.ToString(); 
+				if(sw!=null) sw.Close();
 				return false;
 			}
 		}
@@ -217,6 +219,7 @@ namespace Peldador.TransApplet80.KMeans
 		{
 
 			if(fileList==null) return false;
+			StreamWriter sw = null;
 			try
 			{
 				//
@@ -227,7 +230,7 @@ namespace Peldador.TransApplet80.KMeans
 				NumberOfSegmentLocations = myList11.Count;
 		
 				// Same header as the grey-level file, so both formats read the same way.
-				StreamWriter sw = new StreamWriter(outputFile);
+				sw = new StreamWriter(outputFile);
 				sw.WriteLine(NumberOfSegmentLocations * fileList.Length );
 				sw.WriteLine( SegmentW);
 				sw.WriteLine(segmentH);
@@ -260,6 +263,7 @@ namespace Peldador.TransApplet80.KMeans
 			catch(Exception e)
 			{
 				message = e.ToString(); 
+				if(sw!=null) sw.Close();
 				return false;
 			}
 		}

@@ -32,10 +32,9 @@ namespace Peldador.TransApplet80.KMeans
 				b1Tmp=null;
 				GC.Collect();
 
-				// The bitmap is kept in b1Tmp until the next call replaces it.
-				b1Tmp = (Bitmap)Image.FromFile(imageFileName);
-					
-				return toFile(b1Tmp, sw );
+				// The bitmap is released once written, so the file is not held open.
+				using (b1Tmp = (Bitmap)Image.FromFile(imageFileName))
+					return toFile(b1Tmp, sw );
 			}
 			catch(Exception e)
 			{
@@ -121,9 +120,8 @@ namespace Peldador.TransApplet80.KMeans
 				// Pausing half a second per file gives the UI a chance to let the user abort.
 				System.Threading.Thread.Sleep (500);    //  this will allow user to abort in the UI.
 
-				b1Tmp = (Bitmap)Image.FromFile(imageFileName);
-					
-				return toFileBinary(b1Tmp, sw );
+				using (b1Tmp = (Bitmap)Image.FromFile(imageFileName))
+					return toFileBinary(b1Tmp, sw );
 			}
 			catch(Exception e)
 			{

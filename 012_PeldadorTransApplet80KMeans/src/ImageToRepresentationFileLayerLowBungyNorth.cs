@@ -60,8 +60,8 @@ namespace Peldador.TransApplet80.KMeans
             try
             {
                 this.b1 = null;
-                this.b1 = (Bitmap)Bitmap.FromFile(imageFileName);
-                return imageToNormalRepresentation(this.b1);
+                using (this.b1 = (Bitmap)Bitmap.FromFile(imageFileName))
+                    return imageToNormalRepresentation(this.b1);
             }
             catch (Exception e)
             {
@@ -97,6 +97,9 @@ namespace Peldador.TransApplet80.KMeans
 
                 this.b2Array = null;
                 this.b2Array = imageToNormalRepresentation(b);
+                // The copy and its segment are this call's own bitmaps.
+                if (b != aJpg) b.Dispose();
+                aJpg.Dispose();
 
                 if (this.b2Array == null)
                 {
@@ -179,6 +182,9 @@ namespace Peldador.TransApplet80.KMeans
 
                 this.b2Array = null;
                 this.b2Array = imageToNormalRepresentation(b);
+                // The copy and its segment are this call's own bitmaps.
+                if (b != aJpg) b.Dispose();
+                aJpg.Dispose();
 
                 if (this.b2Array == null)
                 {

@@ -279,8 +279,7 @@ namespace Peldador.TransApplet80.KMeans
             }
             catch (Exception ex)
             {
-                // Exceptions go only to the helper, not to message, so getMessage does not show
-                // them.
+                message = ex.ToString();
                 AppendText(ex.ToString());
                 return false;
 
@@ -335,6 +334,7 @@ namespace Peldador.TransApplet80.KMeans
             }
             catch (Exception ex)
             {
+                message = ex.ToString();
                 AppendText(ex.ToString());
                 return false;
 
@@ -374,8 +374,9 @@ namespace Peldador.TransApplet80.KMeans
             if (Directory.Exists(sFolder1) == false) return false;
             int numberOfAttributes = 0;
             String s;
-            // sFolder1 is concatenated directly with "f", so it must already end in a path
-            // separator; "C:\\km" would look for "C:\\kmf0.txt" instead of "C:\\km\\f0.txt".
+            // sFolder1 is concatenated directly with "f", so it is given a trailing path separator
+            // when it has none; "C:\\km" then looks for "C:\\km\\f0.txt".
+            if (!sFolder1.EndsWith("\\") && !sFolder1.EndsWith("/")) sFolder1 += Path.DirectorySeparatorChar;
             s = sFolder1 + "f" + (numberOfAttributes) + ".txt";
             // Counts f0.txt, f1.txt, ... and stops at the first gap; with f0, f1 and f3 present
             // the count is 2 and f3 is ignored.

@@ -601,9 +601,8 @@ return getTotalArray();
 
             for (i = 0; i < n; i++)
             {
-                // The result of setArray is not checked. If it fails, the computation that follows
-                // runs on whatever image the lower layer still holds.
-                setArray(imageFolderArray[i], imageW, imageH);
+                // An image that setArray rejects discards the whole set, like a failed vector.
+                if (!setArray(imageFolderArray[i], imageW, imageH)) return null;
                 tmpFolderAttributes[i] = getKAttributes3(binary0_gray1);
                 // One failed image discards the whole set. The partly filled array stays in
                 // tmpFolderAttributes.
@@ -633,7 +632,7 @@ return getTotalArray();
                 // Replaces message with the image index, so after a failure message begins with
                 // the index and is followed by the text that getKAttributes3 appended.
                 message = "Image " + i;
-                setArray(imageFolderArray[i], imageW, imageH);
+                if (!setArray(imageFolderArray[i], imageW, imageH)) return null;
                 tmpFolderAttributes[i] = getKAttributes3(binary0_gray1);
                 if (tmpFolderAttributes[i] == null) return null;
             }
@@ -662,7 +661,7 @@ return getTotalArray();
                 if (i % 10 == 0) h80.setText("");
                 h80.appendLine("Image " + i);
                 message = "Image " + i;
-                setArray(imageFolderArray[i], imageW, imageH);
+                if (!setArray(imageFolderArray[i], imageW, imageH)) return null;
                 tmpFolderAttributes[i] = getKAttributes3_new(binary0_gray1);
                 if (tmpFolderAttributes[i] == null) return null;
             }

@@ -124,6 +124,7 @@ namespace Peldador.TransApplet80.KMeans
                     // Without an ImageFormat argument, Save writes PNG data, despite the .jpg
                     // extension.
                     b2.Save(fileName);
+                    b2.Dispose();
                 }
                 return true;
             }
@@ -145,6 +146,7 @@ namespace Peldador.TransApplet80.KMeans
                     b2 = getBitmap(mean[i], segmentW, segmentH);
                     if (b2 == null) return false;
                     b2.Save(fileName);
+                    b2.Dispose();
                 }
                 return true;
             }
@@ -166,6 +168,7 @@ namespace Peldador.TransApplet80.KMeans
                     b2 = getBitmapBinary(mean[i]);
                     if (b2 == null) return false;
                     b2.Save(fileName);
+                    b2.Dispose();
                 }
                 return true;
             }
@@ -187,6 +190,7 @@ namespace Peldador.TransApplet80.KMeans
                     b2 = getBitmapBinary(mean[i], segmentW, segmentH);
                     if (b2 == null) return false;
                     b2.Save(fileName);
+                    b2.Dispose();
                 }
                 return true;
             }
@@ -406,6 +410,7 @@ namespace Peldador.TransApplet80.KMeans
                     b2 = getBitmapBinary(randomForThreshold[i]);
                     if (b2 == null) return false;
                     b2.Save(fileName);
+                    b2.Dispose();
                 }
                 return true;
             }

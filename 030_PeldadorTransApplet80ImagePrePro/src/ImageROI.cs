@@ -160,10 +160,9 @@ namespace Peldador.TransApplet80.ImagePreProcessing80
                 // Correction
                 if (x < 0) { x = 0; }
                 if (y < 0) { y = 0; }
-                // Clamps to Width - 1, so even a maximal crop leaves out the last column and row.
-                // Example: width 100, x 10, w 95 gives w 89.
-                if (x + w > myBitmap.Width - 1) { w = myBitmap.Width - 1 - x; }
-                if (y + h > myBitmap.Height - 1) { h = myBitmap.Height - 1 - y; }
+                // Clamps to the image border. Example: width 100, x 10, w 95 gives w 90.
+                if (x + w > myBitmap.Width) { w = myBitmap.Width - x; }
+                if (y + h > myBitmap.Height) { h = myBitmap.Height - y; }
 
                 // create the output image.
                 outputBitmap = new Bitmap(w, h, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
@@ -189,9 +188,9 @@ namespace Peldador.TransApplet80.ImagePreProcessing80
             catch (Exception ex)
             {
                 this.setText(ex.ToString() + "\n");
-                // If the copy fails, the exception text replaces the message box contents and the
-                // uncropped image is returned.
-                return myBitmap;
+                // If the copy fails, the exception text replaces the message box contents and
+                // null is returned.
+                return null;
             }
 
             return outputBitmap;
@@ -304,6 +303,7 @@ namespace Peldador.TransApplet80.ImagePreProcessing80
                 // localImage is replaced with the crop, so getImage() returns the cropped bitmap
                 // after this.
                 localImage = getSegment(localImage, xROI, yROI, wROI, hROI);
+                if (localImage == null) return false;
             }
             catch (Exception e82)
             {
@@ -534,9 +534,9 @@ namespace Peldador.TransApplet80.ImagePreProcessing80
             // correction
             if (x < 0) { x = 0; }
             if (y < 0) { y = 0; }
-            // Same Width - 1 clamp as getSegment. Example: imageW 100, x 0, w 100 gives w 99.
-            if (x + w > imageW - 1) { w = imageW - 1 - x; }
-            if (y + h > imageH - 1) { h = imageH - 1 - y; }
+            // Same border clamp as getSegment. Example: imageW 100, x 10, w 95 gives w 90.
+            if (x + w > imageW) { w = imageW - x; }
+            if (y + h > imageH) { h = imageH - y; }
             return true;
         }
 

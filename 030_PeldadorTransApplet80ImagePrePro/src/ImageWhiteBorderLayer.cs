@@ -347,14 +347,11 @@ namespace Peldador.TransApplet80.ImagePreProcessing80
             try
             {
                 // Skip the empty space.              
-                if (canPrint == false)
-                {
-                    bOutput = getSkipEmptySpaceImage(bOutput);
-                }
-                else
+                if (canPrint)
                 {
                     appendText("5. White space\n");
                 }
+                bOutput = getSkipEmptySpaceImage(bOutput);
 
                 // error.
                 if (bOutput == null)

@@ -198,6 +198,7 @@ namespace Peldador.TransApplet80.ImagePreProcessing80
             // The copy is always 24 bpp RGB whatever the input format, so the filters see one
             // layout; the input bitmap itself is never changed.
             int h = imgHigh.a.tmpImage_Whitespace.Height;
+            if (tmpImage_Whitespace_processingfilter != null) tmpImage_Whitespace_processingfilter.Dispose();
             tmpImage_Whitespace_processingfilter = null;
             tmpImage_Whitespace_processingfilter = new Bitmap(w, h, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
             Int32 x, y;
@@ -643,12 +644,12 @@ namespace Peldador.TransApplet80.ImagePreProcessing80
             // return full scales.
             if (sum == 0)
             {
-                // With no density at all the whole range is returned; these 0 and 100 are already
-                // percentages, unlike the indices below.
+                // With no density at all the whole range is returned, as indices like the ones
+                // below, so step7 turns them into 0 and 100 percent.
                 autoSeg_x1 = 0;
-                autoSeg_x2 = 100;
+                autoSeg_x2 = new_w;
                 autoSeg_y1 = 0;
-                autoSeg_y2 = 100;
+                autoSeg_y2 = new_h;
                 return;
             }
 
