@@ -35,8 +35,8 @@ namespace Peldador.TransApplet80.KMeans
     /// </summary>
     class RectangleList
     {
-        public int transalationFactorX = 1;
-        public int transalationFactorY = 1;
+        public int translationFactorX = 1;
+        public int translationFactorY = 1;
 
         public int ImageW;
         public int ImageH;
@@ -46,7 +46,7 @@ namespace Peldador.TransApplet80.KMeans
         //private
         List<Rectangle> theList = null;
 
-        public List<Rectangle> getList_cutEdge(int ImageW1, int ImageH1, int FeatureW1, int FeatureH1, int transalationFactor1)
+        public List<Rectangle> getList_cutEdge(int ImageW1, int ImageH1, int FeatureW1, int FeatureH1, int translationFactor1)
         {
 
             theList = null;
@@ -56,8 +56,8 @@ namespace Peldador.TransApplet80.KMeans
             ImageH = ImageH1;
             FeatureW = FeatureW1;
             FeatureH = FeatureH1;
-            transalationFactorX = transalationFactor1;
-            transalationFactorY = transalationFactor1;
+            translationFactorX = translationFactor1;
+            translationFactorY = translationFactor1;
 
             // If the feature is larger than the image, maxX or maxY is negative and the loops add
             // no rectangles. The step must be positive, or the loops never end.
@@ -72,14 +72,14 @@ namespace Peldador.TransApplet80.KMeans
             // Cut-edge mode starts one step in from the border and stays strictly below maxX. With
             // image 100, feature 96 and step 2, maxX is 4, so only x = 2 and y = 2 qualify, giving
             // a single rectangle at (2,2).
-            for (int y = transalationFactorY; y < maxY; y += transalationFactorY)
-                for (int x = transalationFactorX; x < maxX; x += transalationFactorX)
+            for (int y = translationFactorY; y < maxY; y += translationFactorY)
+                for (int x = translationFactorX; x < maxX; x += translationFactorX)
                     theList.Add(new Rectangle(x, y, FeatureW, FeatureH));
 
             return theList;
         }
 
-        public List<Rectangle> getList_noCutEdge(int ImageW1, int ImageH1, int FeatureW1, int FeatureH1, int transalationFactor1)
+        public List<Rectangle> getList_noCutEdge(int ImageW1, int ImageH1, int FeatureW1, int FeatureH1, int translationFactor1)
         {
 
             theList = null;
@@ -89,16 +89,16 @@ namespace Peldador.TransApplet80.KMeans
             ImageH = ImageH1;
             FeatureW = FeatureW1;
             FeatureH = FeatureH1;
-            transalationFactorX = transalationFactor1;
-            transalationFactorY = transalationFactor1;
+            translationFactorX = translationFactor1;
+            translationFactorY = translationFactor1;
 
             int maxX = ImageW - FeatureW;
             int maxY = ImageH - FeatureH;
 
              // No-cut-edge mode starts at 0 and includes maxX. With image 100, feature 96 and step
              // 2, x and y each take 0, 2 and 4, giving 9 rectangles.
-             for (int y = 0; y <= maxY; y += transalationFactorY)
-                for (int x = 0; x <= maxX; x += transalationFactorX)
+             for (int y = 0; y <= maxY; y += translationFactorY)
+                for (int x = 0; x <= maxX; x += translationFactorX)
                     theList.Add(new Rectangle(x, y, FeatureW, FeatureH));
 
             
@@ -110,7 +110,7 @@ namespace Peldador.TransApplet80.KMeans
         /// This overload is the same as the single-step version but takes separate X and Y steps.
         /// The step fields are not updated here.
         /// </summary>
-        public List<Rectangle> getList_cutEdge(int ImageW1, int ImageH1, int FeatureW1, int FeatureH1, int transalationFactorX, int transalationFactorY)
+        public List<Rectangle> getList_cutEdge(int ImageW1, int ImageH1, int FeatureW1, int FeatureH1, int translationFactorX, int translationFactorY)
         {
 
             theList = null;
@@ -128,14 +128,14 @@ namespace Peldador.TransApplet80.KMeans
             if (FeatureW == ImageW)
                 theList.Add(new Rectangle(0, 0, FeatureW, FeatureH));
 
-            for (int y = transalationFactorY; y < maxY; y += transalationFactorY)
-                for (int x = transalationFactorX; x < maxX; x += transalationFactorX)
+            for (int y = translationFactorY; y < maxY; y += translationFactorY)
+                for (int x = translationFactorX; x < maxX; x += translationFactorX)
                     theList.Add(new Rectangle(x, y, FeatureW, FeatureH));
 
             return theList;
         }
 
-        public List<Rectangle> getList_noCutEdge(int ImageW1, int ImageH1, int FeatureW1, int FeatureH1, int transalationFactorX, int transalationFactorY)
+        public List<Rectangle> getList_noCutEdge(int ImageW1, int ImageH1, int FeatureW1, int FeatureH1, int translationFactorX, int translationFactorY)
         {
 
             theList = null;
@@ -150,8 +150,8 @@ namespace Peldador.TransApplet80.KMeans
             int maxX = ImageW - FeatureW;
             int maxY = ImageH - FeatureH;
 
-             for (int y = 0; y <= maxY; y += transalationFactorY)
-                for (int x = 0; x <= maxX; x += transalationFactorX)
+             for (int y = 0; y <= maxY; y += translationFactorY)
+                for (int x = 0; x <= maxX; x += translationFactorX)
                     theList.Add(new Rectangle(x, y, FeatureW, FeatureH));
 
 
@@ -159,7 +159,7 @@ namespace Peldador.TransApplet80.KMeans
             return theList;
         }
 
-        public List<Rectangle> getList(int ImageW1, int ImageH1, int FeatureW1, int FeatureH1, int startX, int endX, int transalationFactorX, int startY, int endY, int transalationFactorY)
+        public List<Rectangle> getList(int ImageW1, int ImageH1, int FeatureW1, int FeatureH1, int startX, int endX, int translationFactorX, int startY, int endY, int translationFactorY)
         {
 
             theList = null;
@@ -180,8 +180,8 @@ namespace Peldador.TransApplet80.KMeans
             // The window stops at the first of two limits: the caller's exclusive end, or the last
             // in-image position maxX/maxY, which is inclusive. With image 100, feature 90, startX
             // 0, endX 50 and step 20, x takes 0, 20 and 40.
-            for (int y = startY; y < endY && (y <= maxY); y += transalationFactorY)
-                for (int x = startX; x < endX && (x <= maxX); x += transalationFactorX)
+            for (int y = startY; y < endY && (y <= maxY); y += translationFactorY)
+                for (int x = startX; x < endX && (x <= maxX); x += translationFactorX)
                     theList.Add(new Rectangle(x, y, FeatureW, FeatureH));
 
             return theList;
@@ -263,14 +263,14 @@ namespace Peldador.TransApplet80.KMeans
         /// <summary>
         /// Translation here always uses cut-edge placement with separate X and Y steps.
         /// </summary>
-        public List<Rectangle> getTranslationList(int ImageW1, int ImageH1, int FeatureW1, int FeatureH1, int transalationFactorX, int transalationFactorY)
+        public List<Rectangle> getTranslationList(int ImageW1, int ImageH1, int FeatureW1, int FeatureH1, int translationFactorX, int translationFactorY)
         {
-            return rectangleList.getList_cutEdge(ImageW1, ImageH1, FeatureW1, FeatureH1, transalationFactorX, transalationFactorY);
+            return rectangleList.getList_cutEdge(ImageW1, ImageH1, FeatureW1, FeatureH1, translationFactorX, translationFactorY);
         }
 
-        public List<Rectangle> getTranslationList(int ImageW1, int ImageH1, int FeatureW1, int FeatureH1, int startX, int endX, int transalationFactorX, int startY, int endY, int transalationFactorY)
+        public List<Rectangle> getTranslationList(int ImageW1, int ImageH1, int FeatureW1, int FeatureH1, int startX, int endX, int translationFactorX, int startY, int endY, int translationFactorY)
         {
-            return rectangleList.getList(ImageW1, ImageH1, FeatureW1, FeatureH1, startX, endX, transalationFactorX, startY, endY, transalationFactorY);
+            return rectangleList.getList(ImageW1, ImageH1, FeatureW1, FeatureH1, startX, endX, translationFactorX, startY, endY, translationFactorY);
         }
 
      
@@ -280,15 +280,15 @@ namespace Peldador.TransApplet80.KMeans
 
     public class ScalingList
     {
-        internal bool isTesing = false;//set to true when test application calls with testing numbers
+        internal bool isTesting = false;//set to true when test application calls with testing numbers
 
         /// <summary>
-        /// isTesing switches to the reduced size set. Both sets keep a 100×100 original and shrink
+        /// isTesting switches to the reduced size set. Both sets keep a 100×100 original and shrink
         /// the feature square.
         /// </summary>
         public List<ScalingFactors> getList()
         {
-            if (isTesing)
+            if (isTesting)
                 return getlist_Testing();
             else
             {
