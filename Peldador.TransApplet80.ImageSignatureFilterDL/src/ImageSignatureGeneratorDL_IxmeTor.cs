@@ -47,7 +47,7 @@ namespace Peldador.TransApplet80.ImageSignatureFilterDL
                 // A failure here is kept in message rather than thrown, so
                 // imageToNormalRepresentation can stay null and the first getArray call will then
                 // fail.
-                imageToNormalRepresentation = new ImageToNormalRepresentation.ImageToNormalRepresentation((EntryPoint80.EntryPoint80)script);
+                imageToNormalRepresentation = new ImageToNormalRepresentation.ImageToNormalRepresentation(script);
             }
             catch (Exception ex)
             {
