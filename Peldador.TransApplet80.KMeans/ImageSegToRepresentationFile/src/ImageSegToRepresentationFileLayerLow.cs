@@ -96,7 +96,7 @@ namespace Peldador.TransApplet80.KMeans
 				if(i%W>=rCurrent.X && i%W < rCurrent.X + rCurrent.Width && i/W >= rCurrent.Y && i/W < rCurrent.Y + rCurrent.Height )
 				{
 					// Subtracting 48 maps a stored value of 48 to 0, 49 to 1 and so on.
-					sb.Append(  (int)((int)b2Array[i]-48) + "\t"  );
+					sb.Append(  (b2Array[i]-48) + "\t"  );
 				}
 
 				// A line break follows the last column of every row the window covers, so a 10 by
