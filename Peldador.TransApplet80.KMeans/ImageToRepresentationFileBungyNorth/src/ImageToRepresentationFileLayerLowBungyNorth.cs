@@ -113,7 +113,7 @@ namespace Peldador.TransApplet80.KMeans
                 for (int i = 0; i < b2Array.Length; i++)
                 {
                     // Subtracts 48 from each value, so 53 is written as 5 and 48 as 0.
-                    sb.Append(((int)b2Array[i]-48) + "\t");
+                    sb.Append((b2Array[i]-48) + "\t");
 
                     // With W = 100, a line break follows cells 99, 199 and so on.
                     if (i % W == W - 1)
