@@ -349,7 +349,7 @@ namespace Peldador.TransApplet80.KMeans
                     // rectangle's data.
                     if (j == 0)
                     {
-                        localMaxSum = (float)theSum;
+                        localMaxSum = theSum;
 
                         maxRectangle = myList[j];
                         maxSum = theSum;
@@ -363,7 +363,7 @@ namespace Peldador.TransApplet80.KMeans
                     //maximum
                     if (localMaxSum < theSum)
                     {
-                        localMaxSum = (float)theSum;
+                        localMaxSum = theSum;
 
 
                         maxRectangle = myList[j];
