@@ -43,7 +43,7 @@ namespace Peldador.TransApplet80.KMeans
         internal KMeansScaleTranslationEntryPointLayerData(KMeansScaleTranslationEntryPoint3 kMeansScaleTranslationEntryPoint1)
         {
             kMeansScaleTranslationEntryPoint = kMeansScaleTranslationEntryPoint1;
-            imageToNormalRepresentation = new ImageToNormalRepresentation.ImageToNormalRepresentation((EntryPoint80.EntryPoint80)kMeansScaleTranslationEntryPoint.script);
+            imageToNormalRepresentation = new ImageToNormalRepresentation.ImageToNormalRepresentation(kMeansScaleTranslationEntryPoint.script);
         }
 
     }
@@ -262,7 +262,7 @@ namespace Peldador.TransApplet80.KMeans
                     // the second crop wins.
                     if (i == 0)
                     {
-                        maxValue = (float)sum;
+                        maxValue = sum;
 
                         maxRectangle = myList[i];
 
@@ -276,7 +276,7 @@ namespace Peldador.TransApplet80.KMeans
 
                     if (maxValue < sum)
                     {
-                        maxValue = (float)sum;
+                        maxValue = sum;
                         maxRectangle = myList[i];
                         this.maxSum = sum;
 
