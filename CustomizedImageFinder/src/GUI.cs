@@ -38,7 +38,7 @@ namespace CustomizedImageFinder
                 // The path is shown before loading, so it stays in the text box even when the load
                 // fails.
                 f.textBox1.Text = cDir;
-                return searachSource2(cDir);
+                return searchSource(cDir);
             }
             catch (Exception ex)
             {
@@ -53,7 +53,7 @@ namespace CustomizedImageFinder
         /// Loads the folder's images as the search source. Any failure is logged and returns false
         /// instead of throwing.
         /// </summary>
-        private bool searachSource2(string cDir)
+        private bool searchSource(string cDir)
         {
             try
             {
@@ -96,7 +96,7 @@ namespace CustomizedImageFinder
 
                 f.textBox1.Text = cDir;
 
-                return searachSource2(cDir);
+                return searchSource(cDir);
             }
             catch (Exception ex)
             {
