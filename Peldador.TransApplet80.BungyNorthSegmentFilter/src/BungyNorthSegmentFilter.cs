@@ -142,7 +142,7 @@ namespace Peldador.TransApplet80.BungyNorthSegmentFilter
             return resultsList;
         }
 
-        public List<XYScore> match11_List(int x1, int y1, int x2, int y2, int x_increment, int y_increment, int Window_W, int intwindow_H)
+        public List<XYScore> match11_List(int x1, int y1, int x2, int y2, int x_increment, int y_increment, int Window_W, int Window_H)
         {
             bungyNorthSegmentFilterMatch.x1_cut = x1;
             // Right and bottom edges arrive as coordinates but are stored as margins from the
@@ -150,7 +150,7 @@ namespace Peldador.TransApplet80.BungyNorthSegmentFilter
             // right edge.
             bungyNorthSegmentFilterMatch.x2_cut = Window_W - x2;
             bungyNorthSegmentFilterMatch.y1_cut = y1;
-            bungyNorthSegmentFilterMatch.y2_cut = intwindow_H - y2;
+            bungyNorthSegmentFilterMatch.y2_cut = Window_H - y2;
             // One step serves both axes, so the finer of the two requested increments is used for
             // rows and columns alike.
             bungyNorthSegmentFilterMatch.increament = Math.Min(x_increment, y_increment);
@@ -894,9 +894,9 @@ namespace Peldador.TransApplet80.BungyNorthSegmentFilter
             return myLayer.match11();
         }
 
-        public List<XYScore> match11_List(int x1, int y1, int x2, int y2, int x_increment, int y_increment, int Window_W, int intwindow_H)
+        public List<XYScore> match11_List(int x1, int y1, int x2, int y2, int x_increment, int y_increment, int Window_W, int Window_H)
         {
-            return myLayer.match11_List(x1, y1, x2, y2, x_increment, y_increment, Window_W, intwindow_H);
+            return myLayer.match11_List(x1, y1, x2, y2, x_increment, y_increment, Window_W, Window_H);
         }
 
         public List<XYScore> match11_List()

@@ -14,7 +14,7 @@ namespace Peldador.TransApplet80.BungyNorthSegmentFilter
         Bitmap getProcessedImage();
         int match11();
         List<XYScore> match11_List();
-        List<XYScore> match11_List(int x1, int y1, int x2, int y2, int x_increment, int y_increment, int Window_W, int intwindow_H);
+        List<XYScore> match11_List(int x1, int y1, int x2, int y2, int x_increment, int y_increment, int Window_W, int Window_H);
         PixelDataStructure[] getTrainDataStructure();
     }
 }
