@@ -132,7 +132,7 @@ namespace Peldador.TransApplet80.BungyNorthSingleManualSegment
           return true;
       }
 
-      public bool process(int x1, int y1, int x2, int y2, int x_increment, int y_increment, int Window_W, int intwindow_H)
+      public bool process(int x1, int y1, int x2, int y2, int x_increment, int y_increment, int Window_W, int Window_H)
       {
           message = "Processing ... ";
           if (!b_setSampleDataStructure) { message = "Please set sample data structure!"; return false; }
@@ -142,7 +142,7 @@ namespace Peldador.TransApplet80.BungyNorthSingleManualSegment
           // Unlike process(), this overload leaves resultsList in the order the filter produced
           // it. A later getList() call sorts it in place, which changes the order seen by
           // getList(int).
-          resultsList = bungyNorthSegmentFilter.match11_List(x1, y1, x2, y2, x_increment, y_increment, Window_W, intwindow_H);
+          resultsList = bungyNorthSegmentFilter.match11_List(x1, y1, x2, y2, x_increment, y_increment, Window_W, Window_H);
           
           message = bungyNorthSegmentFilter.getMessage();
           if (resultsList == null) { message = "Sample data structure failed: Null List!"; return false; }
