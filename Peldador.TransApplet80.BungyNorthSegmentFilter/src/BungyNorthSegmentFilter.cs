@@ -153,7 +153,7 @@ namespace Peldador.TransApplet80.BungyNorthSegmentFilter
             bungyNorthSegmentFilterMatch.y2_cut = Window_H - y2;
             // One step serves both axes, so the finer of the two requested increments is used for
             // rows and columns alike.
-            bungyNorthSegmentFilterMatch.increament = Math.Min(x_increment, y_increment);
+            bungyNorthSegmentFilterMatch.increment = Math.Min(x_increment, y_increment);
             // The cut margins and the step stay set on the matcher and carry over to later calls
             // of the parameterless overload.
             return match11_List();
@@ -223,7 +223,7 @@ namespace Peldador.TransApplet80.BungyNorthSegmentFilter
         /// <summary>
         /// The default step of 2 tests every second row and column.
         /// </summary>
-        public int increament = 2;
+        public int increment = 2;
         internal String message = "";
         public BungyNorthSegmentFilterMatchLow()
         {
@@ -275,11 +275,11 @@ namespace Peldador.TransApplet80.BungyNorthSegmentFilter
 
 
             // Both bounds are exclusive, so the last tried origin stays strictly below unknown.H -
-            // sample.H - y2_cut. Rows and columns step by the same increament. If the template
+            // sample.H - y2_cut. Rows and columns step by the same increment. If the template
             // plus margins does not fit, the loop body never runs and the result list stays empty.
-            for (j = y1_cut; j < (unknown.H - sample.H - y2_cut); j += increament)
+            for (j = y1_cut; j < (unknown.H - sample.H - y2_cut); j += increment)
             {
-                for (i = x1_cut; i < (unknown.W - sample.W - x2_cut); i += increament)
+                for (i = x1_cut; i < (unknown.W - sample.W - x2_cut); i += increment)
                 {
                     currentBlock = obtaVik.getCurrentBlock(sample, i, j, unknown);
                     int sumBlock = obtaVik.getSum(currentBlock);
@@ -483,14 +483,14 @@ namespace Peldador.TransApplet80.BungyNorthSegmentFilter
             y2_cut = x;
         }
 
-        public int getIncreament()
+        public int getIncrement()
         {
-            return increament;
+            return increment;
         }
 
-        public void setIncreament(int x)
+        public void setIncrement(int x)
         {
-            increament = x;
+            increment = x;
         }
 
         /// <summary>
@@ -578,7 +578,7 @@ namespace Peldador.TransApplet80.BungyNorthSegmentFilter
                 message = "";
                 xyscoreList = null;
                 xyscoreList = new List<XYScore>();
-                return match11_Mutiple(sampleDataStructure, unknownDataStructure);
+                return match11_Multiple(sampleDataStructure, unknownDataStructure);
             }
             catch (Exception ee)
             {
@@ -631,7 +631,7 @@ namespace Peldador.TransApplet80.BungyNorthSegmentFilter
             return 0;
         }
 
-        public List<XYScore> match11_Mutiple(PixelDataStructure[] sample, PixelDataStructure unknown)
+        public List<XYScore> match11_Multiple(PixelDataStructure[] sample, PixelDataStructure unknown)
         {
             xyscoreListMultiple = null;
             xyscoreListMultiple = new List<XYScore>();
@@ -712,9 +712,9 @@ namespace Peldador.TransApplet80.BungyNorthSegmentFilter
             int j;
 
 
-            for (j = y1_cut; j < (unknown.H - sample.H - y2_cut); j += increament)
+            for (j = y1_cut; j < (unknown.H - sample.H - y2_cut); j += increment)
             {
-                for (i = x1_cut; i < (unknown.W - sample.W - x2_cut); i += increament)
+                for (i = x1_cut; i < (unknown.W - sample.W - x2_cut); i += increment)
                 {
                     currentBlock = obtaVik.getCurrentBlock(sample, i, j, unknown);
                     int sumBlock = obtaVik.getSum(currentBlock);
