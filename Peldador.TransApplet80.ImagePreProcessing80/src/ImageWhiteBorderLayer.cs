@@ -212,7 +212,7 @@ namespace Peldador.TransApplet80.ImagePreProcessing80
             if (skipEmptyType == 5)
             {
                 // Types 5 and 6 use the stored user filters. The percentage is chosen later by
-                // type in setp6_autoSegmentation.
+                // type in step6_autoSegmentation.
                 imgLow.setThresholdFilter(this.SkipEmptySpaceThresholdFilter);
                 imgLow.setEdgeFilter(this.SkipEmptySpaceEdgeFilter);
                 imgLow.setCleanUpFilter(0);

@@ -254,7 +254,7 @@ namespace Peldador.TransApplet80.ImagePreProcessing80
         ///
         /// Make garbage collction.
         ///  
-        private bool imageNomalizationGarbageCollection()
+        private bool imageNormalizationGarbageCollection()
         {
             rd70 = null;
             System.GC.Collect();
@@ -336,7 +336,7 @@ namespace Peldador.TransApplet80.ImagePreProcessing80
         ///
         /// Auto segmentation to guess the scale.
         /// 
-        private bool setp6_autoSegmentation()
+        private bool step6_autoSegmentation()
         {
             // get the flag.
             Int32 skipCode = imgHigh.SkipEmptySpaceType;
@@ -477,7 +477,7 @@ namespace Peldador.TransApplet80.ImagePreProcessing80
                 imgHigh.appendText("2. ImagePreprocessing.segmentation\n");
             }
 
-            bStatus = this.setp6_autoSegmentation();
+            bStatus = this.step6_autoSegmentation();
             if (bStatus == false)
             {
                 return false;
