@@ -16,7 +16,7 @@ namespace Peldador.TransApplet80.ImageSignatureFilterDL
         int H = 100;
         internal string message = "";
         internal int[] singleAttributeVector;
-        internal int[] singleAttributeVectorRuner;
+        internal int[] singleAttributeVectorRunner;
         internal int[] singleAttributeVectorMax;
         internal int[] b1ArrayExpansion;
         internal int[] b1ArrayRunner;
@@ -53,7 +53,7 @@ namespace Peldador.TransApplet80.ImageSignatureFilterDL
             }
         }
         /// <summary>
-        /// Scores a single shifted placement into singleAttributeVectorRuner and adds to message
+        /// Scores a single shifted placement into singleAttributeVectorRunner and adds to message
         /// rather than replacing it. Failure is reported through message only, because the caller
         /// ignores the return value.
         /// </summary>
@@ -61,9 +61,9 @@ namespace Peldador.TransApplet80.ImageSignatureFilterDL
         {
             try
             {
-                singleAttributeVectorRuner = null;
-                singleAttributeVectorRuner = kAttributor.getKAttributesBinary(b1Array, dotProductCode);
-                if (singleAttributeVectorRuner == null)
+                singleAttributeVectorRunner = null;
+                singleAttributeVectorRunner = kAttributor.getKAttributesBinary(b1Array, dotProductCode);
+                if (singleAttributeVectorRunner == null)
                 {
                     message += "Error: " + kAttributor.getMessage() + "\n";
                     return false;
@@ -71,9 +71,9 @@ namespace Peldador.TransApplet80.ImageSignatureFilterDL
                 if (canPrint)
                 {
                     message = message ?? "";
-                    for (int i = 0; i < singleAttributeVectorRuner.Length; i++)
+                    for (int i = 0; i < singleAttributeVectorRunner.Length; i++)
                     {
-                        message = message + singleAttributeVectorRuner[i] + "\t";
+                        message = message + singleAttributeVectorRunner[i] + "\t";
                         if (i % 10 == 9) message += "\n";
                     }
                 }
@@ -210,7 +210,7 @@ namespace Peldador.TransApplet80.ImageSignatureFilterDL
                         }
                         else if (Max == m)
                         {
-                            if (singleAttributeVectorMax == null || sum(singleAttributeVectorMax) < sum(singleAttributeVectorRuner))
+                            if (singleAttributeVectorMax == null || sum(singleAttributeVectorMax) < sum(singleAttributeVectorRunner))
                             {
                                 Max = m;
                                 bool tf = copyArray();
@@ -256,9 +256,9 @@ namespace Peldador.TransApplet80.ImageSignatureFilterDL
                     }
                 if (canPrint) printArrayBinary(b1ArrayRunner, W, H);
                 getFeaturesBestFit(b1ArrayRunner);
-                printSingleAttribute(singleAttributeVectorRuner);
+                printSingleAttribute(singleAttributeVectorRunner);
 
-                Max = max(singleAttributeVectorRuner);
+                Max = max(singleAttributeVectorRunner);
                 message = message + "Max = " + Max + "\n";
                 return Max;
             }
@@ -313,9 +313,9 @@ namespace Peldador.TransApplet80.ImageSignatureFilterDL
             try
             {
                 singleAttributeVectorMax = null;
-                singleAttributeVectorMax = new int[singleAttributeVectorRuner.Length];
-                for (int i = 0; i < singleAttributeVectorRuner.Length; i++)
-                    singleAttributeVectorMax[i] = singleAttributeVectorRuner[i];
+                singleAttributeVectorMax = new int[singleAttributeVectorRunner.Length];
+                for (int i = 0; i < singleAttributeVectorRunner.Length; i++)
+                    singleAttributeVectorMax[i] = singleAttributeVectorRunner[i];
                 
                 return true;
             }

@@ -239,7 +239,7 @@ namespace Peldador.TransApplet80.ImageSignatureFilterDL
                 featureArray[0] = p;
                 // Must run before getAvg so the scale is taken from the reshaped scores rather
                 // than the raw ones.
-                discreminator();
+                discriminator();
                 int m = getAvg();
                 // An average of 0, as for a blank image, leaves nothing to scale by, so the
                 // scores become 0. Example: an average of 25 gives ratio 4, so a score of 30
@@ -264,7 +264,7 @@ namespace Peldador.TransApplet80.ImageSignatureFilterDL
         /// anything at or below 10% is divided by 512. Example: with a max of 100, a score of 75
         /// becomes 75 / 4 = 18. The result changes singleAttribute in place.
         /// </summary>
-        bool discreminator()
+        bool discriminator()
         {
             try
             {
