@@ -20,7 +20,7 @@ namespace Peldador.TransApplet80.Matching2Classifier
         }
 
         /// <summary>
-        /// This function return the result of i-th discreminator.
+        /// This function return the result of i-th discriminator.
         /// </summary>
         /// <param name="i"></param>
         /// <returns></returns>

@@ -53,8 +53,8 @@ namespace Peldador.TransApplet80.Matching2Classifier
         /// Cutoffs are percentages of each array's own maximum. 10 is used for aa/bb and a4/b4, and
         /// 20 for aaa/bbb.
         /// </summary>
-        internal int ArrayValue_DotDiscrimator1 = 10;
-        internal int ArrayValue_DotDiscrimator2 = 20;
+        internal int ArrayValue_DotDiscriminator1 = 10;
+        internal int ArrayValue_DotDiscriminator2 = 20;
         /// <summary>
         /// This function sets the array information. It 0-converts the arrays.
         /// </summary>
@@ -95,18 +95,18 @@ namespace Peldador.TransApplet80.Matching2Classifier
             bb = null;
             // Each array is scaled against its own maximum, so the cutoff keeps a different set of
             // positions in a and b.
-            aa = getArray_Discreminator(a, this.ArrayValue_DotDiscrimator1);
-            bb = getArray_Discreminator(b, this.ArrayValue_DotDiscrimator1);
+            aa = getArray_Discriminator(a, this.ArrayValue_DotDiscriminator1);
+            bb = getArray_Discriminator(b, this.ArrayValue_DotDiscriminator1);
 
             aaa = null;
             bbb = null;
-            aaa = getArray_Discreminator(a, this.ArrayValue_DotDiscrimator2);
-            bbb = getArray_Discreminator(b, this.ArrayValue_DotDiscrimator2);
+            aaa = getArray_Discriminator(a, this.ArrayValue_DotDiscriminator2);
+            bbb = getArray_Discriminator(b, this.ArrayValue_DotDiscriminator2);
 
             a4 = null;
             b4 = null;
-            a4 = getBinaryArray_Discreminator(a, this.ArrayValue_DotDiscrimator1);
-            b4 = getBinaryArray_Discreminator(b, this.ArrayValue_DotDiscrimator1);
+            a4 = getBinaryArray_Discriminator(a, this.ArrayValue_DotDiscriminator1);
+            b4 = getBinaryArray_Discriminator(b, this.ArrayValue_DotDiscriminator1);
 
 
 
@@ -156,7 +156,7 @@ namespace Peldador.TransApplet80.Matching2Classifier
         /// </summary>
         /// <param name="a"></param>
         /// <returns></returns>
-        internal int[] getArray_Discreminator(int[] a, int cutOff)
+        internal int[] getArray_Discriminator(int[] a, int cutOff)
         {
             int max = getMax(a);
             // tempArray is a shared field, but each call allocates a fresh array, so arrays
@@ -187,7 +187,7 @@ namespace Peldador.TransApplet80.Matching2Classifier
         /// </summary>
         /// <param name="a"></param>
         /// <returns></returns>
-        internal int[] getBinaryArray_Discreminator(int[] a, int cutOff)
+        internal int[] getBinaryArray_Discriminator(int[] a, int cutOff)
         {
             int max = getMax(a);
             tempArray = null;
