@@ -43,28 +43,28 @@ namespace Peldador.TransApplet80.KMeans
         {
             try
             {
-                bool Setflag1;
+                bool setFlag;
                 // Steps run in order and stop at the first failure, so a failed folder check
                 // leaves the segment and second folder unset and isFeatureLoaded stays false.
-                Setflag1 = setFeatureEngineeringFolder1(dataLayer2B.sFolderl11,
+                setFlag = setFeatureEngineeringFolder1(dataLayer2B.sFolderl11,
                                                      dataLayer2B.sFolderl12,
                                                      dataLayer2B.sFolderl21,
                                                      dataLayer2B.sFolderl22);
-                if (Setflag1 == false) return Setflag1;
+                if (setFlag == false) return setFlag;
 
-                Setflag1 = setSegment1(dataLayer2B.mySegmentW, dataLayer2B.mySegmentH,
+                setFlag = setSegment1(dataLayer2B.mySegmentW, dataLayer2B.mySegmentH,
                                    dataLayer2B.myStartX11,
                                    dataLayer2B.myEndX11,
                                    dataLayer2B.myStrideX11,
                                    dataLayer2B.myStartY11,
                                     dataLayer2B.myEndY11,
                                    dataLayer2B.myStrideY11);
-                if (Setflag1 == false) return Setflag1;
+                if (setFlag == false) return setFlag;
 
 
-                Setflag1 = setFeatureEngineeringFolder2(dataLayer2B.sFolderm11);
+                setFlag = setFeatureEngineeringFolder2(dataLayer2B.sFolderm11);
 
-                return Setflag1;
+                return setFlag;
 
             }
             catch (Exception ex)
