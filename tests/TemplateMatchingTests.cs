@@ -19,7 +19,7 @@ public class TemplateMatchingTests
     }
 
     /// <summary>
-    /// Writes a template file as 012 writes a binary representation, plus an optional line.
+    /// Writes a template file as ImageToRepresentationFileBungyNorth writes a binary representation, plus an optional line.
     /// </summary>
     static string template(string folder, string name, int[] a, int w, int h, string extra)
     {

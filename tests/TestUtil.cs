@@ -66,7 +66,7 @@ static class Drawn
 static class Features
 {
     /// <summary>
-    /// Writes the means as feature files f0.txt … with 022's KMeansOutput; returns the folder.
+    /// Writes the means as feature files f0.txt … with KMeansOutput; returns the folder.
     /// </summary>
     public static string write(string folder, int w, int h, params int[][] means)
     {
