@@ -30,15 +30,13 @@ namespace Peldador.TransApplet80.ImageSignatureFilterDL
         {
             if (System.IO.File.Exists(s) == false) return "";
             System.IO.FileInfo fi1 = new System.IO.FileInfo(s);
-            String id = fi1.DirectoryName + "\\";
-            return id;
+            return fi1.DirectoryName + "\\";
         }
         internal String getFileName(String s)
         {
             if (System.IO.File.Exists(s) == false) return "";
             System.IO.FileInfo fi1 = new System.IO.FileInfo(s);
-            String id = fi1.Name;
-            return id;
+            return fi1.Name;
         }
     }
 }
