@@ -214,8 +214,7 @@ namespace Peldador.TransApplet80.KMeans
 
             //1. load .
             bInput = bmp;
-            bool bl2 = getBinaryArray();
-            return bl2;
+            return getBinaryArray();
         }
 
 
