@@ -163,8 +163,7 @@ namespace Peldador.TransApplet80.KMeans
                 return false;
             }
             bInput = bmp;
-            bool f = getBinaryArray();
-            return f;
+            return getBinaryArray();
         }
 
         internal bool setScale(int numberOfScales1)
