@@ -15,49 +15,49 @@ namespace Peldador.TransApplet80.MatchingEngineKeywords
         private int iOutputType = 0;
         internal MatchingKeyWords.MatchingKeyWords matchKey = new MatchingKeyWords.MatchingKeyWords();
         public MatchingEngineKeywords abmbiln;
-        public Results_1N out63;
+        public Results_1N results_1N;
         //default constructer
         public MatchingEngineObjectData(MatchingEngineKeywords abmbiln1)
         {
             abmbiln = abmbiln1;
-            out63 = new Results_1N(abmbiln1.display);
+            results_1N = new Results_1N(abmbiln1.display);
         }
         //output functions
         protected void outputRecordWithKey(ImageSignature80.ImageSignature80 imgSigTmp, long matchingScore)
         {
-            out63.addImagePath(imgSigTmp.getImagePath());
-            out63.addImageName(imgSigTmp.getImageName());
-            out63.addImageID(imgSigTmp.getID());
-            out63.addScore(String.Concat(matchingScore));
+            results_1N.addImagePath(imgSigTmp.getImagePath());
+            results_1N.addImageName(imgSigTmp.getImageName());
+            results_1N.addImageID(imgSigTmp.getID());
+            results_1N.addScore(String.Concat(matchingScore));
             // Missing box and keyword values become empty strings, so every record has the same
             // column count whatever the signature holds.
-            out63.addX(imgSigTmp.getImageX() ?? "");
-            out63.addY(imgSigTmp.getImageY() ?? "");
-            out63.addW(imgSigTmp.getImageW() ?? "");
-            out63.addH(imgSigTmp.getImageH() ?? "");
-            out63.addR("0");
-            out63.addS("0");
-            out63.addKey0(imgSigTmp.getKeyWords(0) ?? "");
-            out63.addKey1(imgSigTmp.getKeyWords(1) ?? "");
-            out63.addKey2(imgSigTmp.getKeyWords(2) ?? "");
-            out63.addKey3(imgSigTmp.getKeyWords(3) ?? "");
-            out63.addKey4(imgSigTmp.getKeyWords(4) ?? "");
-            out63.addKey5(imgSigTmp.getKeyWords(5) ?? "");
-            out63.addKey6(imgSigTmp.getKeyWords(6) ?? "");
-            out63.addKey7(imgSigTmp.getKeyWords(7) ?? "");
-            out63.addKey8(imgSigTmp.getKeyWords(8) ?? "");
-            out63.addKey9(imgSigTmp.getKeyWords(9) ?? "");
+            results_1N.addX(imgSigTmp.getImageX() ?? "");
+            results_1N.addY(imgSigTmp.getImageY() ?? "");
+            results_1N.addW(imgSigTmp.getImageW() ?? "");
+            results_1N.addH(imgSigTmp.getImageH() ?? "");
+            results_1N.addR("0");
+            results_1N.addS("0");
+            results_1N.addKey0(imgSigTmp.getKeyWords(0) ?? "");
+            results_1N.addKey1(imgSigTmp.getKeyWords(1) ?? "");
+            results_1N.addKey2(imgSigTmp.getKeyWords(2) ?? "");
+            results_1N.addKey3(imgSigTmp.getKeyWords(3) ?? "");
+            results_1N.addKey4(imgSigTmp.getKeyWords(4) ?? "");
+            results_1N.addKey5(imgSigTmp.getKeyWords(5) ?? "");
+            results_1N.addKey6(imgSigTmp.getKeyWords(6) ?? "");
+            results_1N.addKey7(imgSigTmp.getKeyWords(7) ?? "");
+            results_1N.addKey8(imgSigTmp.getKeyWords(8) ?? "");
+            results_1N.addKey9(imgSigTmp.getKeyWords(9) ?? "");
         }
         protected void outputRecordWithoutKey(ImageSignature80.ImageSignature80 imgSigTmp, long matchingScore)
         {
-            out63.addImagePath(imgSigTmp.getImagePath());
-            out63.addImageName(imgSigTmp.getImageName());
-            out63.addImageID(imgSigTmp.getID());
-            out63.addScore(String.Concat(matchingScore));
-            out63.addX(imgSigTmp.getImageX() ?? "");
-            out63.addY(imgSigTmp.getImageY() ?? "");
-            out63.addW(imgSigTmp.getImageW() ?? "");
-            out63.addH(imgSigTmp.getImageH() ?? "");
+            results_1N.addImagePath(imgSigTmp.getImagePath());
+            results_1N.addImageName(imgSigTmp.getImageName());
+            results_1N.addImageID(imgSigTmp.getID());
+            results_1N.addScore(String.Concat(matchingScore));
+            results_1N.addX(imgSigTmp.getImageX() ?? "");
+            results_1N.addY(imgSigTmp.getImageY() ?? "");
+            results_1N.addW(imgSigTmp.getImageW() ?? "");
+            results_1N.addH(imgSigTmp.getImageH() ?? "");
         }
         internal void appendText(string s) { abmbiln.appendText(s); }
         internal void setText(string s) { abmbiln.setText(s); }
@@ -150,7 +150,7 @@ namespace Peldador.TransApplet80.MatchingEngineKeywords
                 position = 6;
                 // Results from the previous search are cleared here, so the Results_1N handed back
                 // by getOutput holds only the latest run.
-                out63.clear();
+                results_1N.clear();
                 numberOfIso = g.getN();
 
                 position = 7;
@@ -189,7 +189,7 @@ namespace Peldador.TransApplet80.MatchingEngineKeywords
             }
             return true;
         }
-        public Results_1N getOutput() { return out63; }
+        public Results_1N getOutput() { return results_1N; }
     }
     class MatchingEngineKeyWordsLayerData
     {
