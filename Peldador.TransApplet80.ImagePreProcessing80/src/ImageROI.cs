@@ -305,9 +305,9 @@ namespace Peldador.TransApplet80.ImagePreProcessing80
                 localImage = getSegment(localImage, xROI, yROI, wROI, hROI);
                 if (localImage == null) return false;
             }
-            catch (Exception e82)
+            catch (Exception e)
             {
-                appendText(e82.ToString() + "\n");
+                appendText(e.ToString() + "\n");
                 return false;
             }
             return true;

@@ -268,9 +268,9 @@ namespace Peldador.TransApplet80.ImagePreProcessing80
             {
                 bImg = this.getPlainImage(imgPath);
             }
-            catch (Exception e82)
+            catch (Exception e)
             {
-                appendText(e82.ToString() + "\n");
+                appendText(e.ToString() + "\n");
                 return false;
             }
 
@@ -351,9 +351,9 @@ namespace Peldador.TransApplet80.ImagePreProcessing80
 
                 imageStatus = true;
             }
-            catch (Exception e82)
+            catch (Exception e)
             {
-                appendText(e82.ToString() + "\n");
+                appendText(e.ToString() + "\n");
                 return false;
             }
 

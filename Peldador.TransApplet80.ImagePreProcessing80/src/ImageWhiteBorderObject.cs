@@ -28,14 +28,14 @@ namespace Peldador.TransApplet80.ImagePreProcessing80
         ///
         /// ReductionFilter object.
         /// 
-        private Peldador.TransApplet80.ReductionFilter80.ReductionFilter80 rd70;
+        private Peldador.TransApplet80.ReductionFilter80.ReductionFilter80 reductionFilter80;
 
 
  
         ///
         /// Image process object.
         /// 
-        private Peldador.TransApplet80.ImageProcessing80.ImageProcessing80 ip70;
+        private Peldador.TransApplet80.ImageProcessing80.ImageProcessing80 imageProcessingFilter;
 
 
         ///
@@ -105,8 +105,8 @@ namespace Peldador.TransApplet80.ImagePreProcessing80
             // settings.
             this.imgHigh = imgHigh1;
 
-            this.rd70 = new Peldador.TransApplet80.ReductionFilter80.ReductionFilter80();
-            this.ip70 = new Peldador.TransApplet80.ImageProcessing80.ImageProcessing80();
+            this.reductionFilter80 = new Peldador.TransApplet80.ReductionFilter80.ReductionFilter80();
+            this.imageProcessingFilter = new Peldador.TransApplet80.ImageProcessing80.ImageProcessing80();
 
             this.abmAutoSeg = new abmNeuralLayerAutoSeg();
         }
@@ -120,7 +120,7 @@ namespace Peldador.TransApplet80.ImagePreProcessing80
         /// 
         internal void setThresholdFilter(int x)
         {
-            ip70.setThresholdFilter(x);
+            imageProcessingFilter.setThresholdFilter(x);
         }
 
 
@@ -132,7 +132,7 @@ namespace Peldador.TransApplet80.ImagePreProcessing80
         /// 
         internal void setEdgeFilter(int x)
         {
-            ip70.setEdgeFilter(x);
+            imageProcessingFilter.setEdgeFilter(x);
         }
 
 
@@ -144,7 +144,7 @@ namespace Peldador.TransApplet80.ImagePreProcessing80
         /// 
         internal void setCleanUpFilter(int x)
         {
-            ip70.setCleanUpFilter(x);
+            imageProcessingFilter.setCleanUpFilter(x);
         }
     
 
@@ -154,22 +154,22 @@ namespace Peldador.TransApplet80.ImagePreProcessing80
         private bool imageProcessingGarbageCollection()
         {
             // save the parameters.
-            int edgeFilter = ip70.getEdgeFilter();
-            // The filter settings are read before ip70 is dropped, so the new instance can be
+            int edgeFilter = imageProcessingFilter.getEdgeFilter();
+            // The filter settings are read before imageProcessingFilter is dropped, so the new instance can be
             // given the same values.
-            int thresholdFilter = ip70.getThresholdFilter();
-            int cleanupFilter = ip70.getCleanUpFilter();
+            int thresholdFilter = imageProcessingFilter.getThresholdFilter();
+            int cleanupFilter = imageProcessingFilter.getCleanUpFilter();
 
             // Clearing the reference before the collection lets the old processing object and its
             // buffers be reclaimed.
-            ip70 = null;
+            imageProcessingFilter = null;
             System.GC.Collect();
-            ip70 = new Peldador.TransApplet80.ImageProcessing80.ImageProcessing80();
+            imageProcessingFilter = new Peldador.TransApplet80.ImageProcessing80.ImageProcessing80();
 
             // restore the parameters.                           
-            ip70.setEdgeFilter(edgeFilter);
-            ip70.setThresholdFilter(thresholdFilter);
-            ip70.setCleanUpFilter(cleanupFilter);
+            imageProcessingFilter.setEdgeFilter(edgeFilter);
+            imageProcessingFilter.setThresholdFilter(thresholdFilter);
+            imageProcessingFilter.setCleanUpFilter(cleanupFilter);
 
             return true;
         }        
@@ -226,10 +226,10 @@ namespace Peldador.TransApplet80.ImagePreProcessing80
 
 
             // read input image.
-            ip70.setImage(tmpImage_Whitespace_processingfilter);
+            imageProcessingFilter.setImage(tmpImage_Whitespace_processingfilter);
 
             // Run imageprocessing.
-            bool bStatus = ip70.imageProcess();
+            bool bStatus = imageProcessingFilter.imageProcess();
             if (canPrint)
             {
                 imgHigh.appendText("ImagePreprocessing.SkipWhiteSpace.ThresholdFilter: image processing done!\n");
@@ -238,7 +238,7 @@ namespace Peldador.TransApplet80.ImagePreProcessing80
             // if error
             if (bStatus == false)
             {
-                imgHigh.appendText(ip70.getMessage() + "\n");
+                imgHigh.appendText(imageProcessingFilter.getMessage() + "\n");
                 return false;
             }
 
@@ -256,9 +256,9 @@ namespace Peldador.TransApplet80.ImagePreProcessing80
         ///  
         private bool imageNormalizationGarbageCollection()
         {
-            rd70 = null;
+            reductionFilter80 = null;
             System.GC.Collect();
-            rd70 = new Peldador.TransApplet80.ReductionFilter80.ReductionFilter80();
+            reductionFilter80 = new Peldador.TransApplet80.ReductionFilter80.ReductionFilter80();
 
             return true;
         }
@@ -282,21 +282,21 @@ namespace Peldador.TransApplet80.ImagePreProcessing80
             localArrayY = null;
 
             // read input image.
-            rd70.setImage(tmpImage_Whitespace_processingfilter);
+            reductionFilter80.setImage(tmpImage_Whitespace_processingfilter);
 
             // Run imageprocessing.
-            bool bStatus = rd70.getReductionFilterStatus();
+            bool bStatus = reductionFilter80.getReductionFilterStatus();
             if (bStatus == false) return false;
 
             // get results.
-            localArray = rd70.getArray();
-            localArrayX = rd70.getArrayX();
-            localArrayY = rd70.getArrayY();
+            localArray = reductionFilter80.getArray();
+            localArrayX = reductionFilter80.getArrayX();
+            localArrayY = reductionFilter80.getArrayY();
             // new_w and new_h are the reduced array sizes, not the bitmap size; the percentages in
             // step7 are relative to them.
-            new_w = rd70.getArrayWidth();
-            new_h = rd70.getArrayHeight();
-            localSum = rd70.getS();
+            new_w = reductionFilter80.getArrayWidth();
+            new_h = reductionFilter80.getArrayHeight();
+            localSum = reductionFilter80.getS();
 
             return true;
 
